@@ -1,0 +1,22 @@
+using Controls.Common;
+using Controls.ViewModel;
+using Controls.Views.Common;
+using Xamarin.CommunityToolkit.Effects;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Controls.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Portrait : ControlView
+    {
+        public Portrait()
+        {
+            InitializeComponent();
+                        
+            // Runs after InitializeComponent, so it sees the PortraitViewModel binding context the
+            // XAML sets.
+            Init();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYRINOR.Mobile.Enums
+{
+    public enum DeviceOrientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

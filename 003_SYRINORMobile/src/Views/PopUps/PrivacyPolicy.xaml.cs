@@ -1,0 +1,52 @@
+using System;
+using System.Threading.Tasks;
+using SYRINOR.Mobile.Helpers;
+using SYRINOR.Mobile.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SYRINOR.Mobile.Views.PopUps
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PrivacyPolicy
+    {
+        /// <summary>
+        /// The caller awaits source.Task; this page completes it with true on accept or false on
+        /// cancel. SetResult throws if the task was already completed, so only one of these paths
+        /// may run.
+        /// </summary>
+        public PrivacyPolicy(TaskCompletionSource<bool> source)
+        {
+            // Must run first: it builds the BindingContext view model and the named elements used
+            // below.
+            InitializeComponent();
+
+            TaskcompletionSource = source;
+
+            VisualHelper.SetPageSize(MainGrid);
+            VisualHelper.SetPageSize(ScrollLayout);
+        }
+
+        private TaskCompletionSource<bool> TaskcompletionSource
+        {
+            get => PrivacyPolicyViewModel.TaskcompletionSource;
+            set => PrivacyPolicyViewModel.TaskcompletionSource = value;
+        }
+
+        /// <summary>
+        /// Casts BindingContext, so replacing it with another type makes every access throw.
+        /// </summary>
+        private PrivacyPolicyViewModel PrivacyPolicyViewModel => (PrivacyPolicyViewModel)BindingContext;
+
+        private async void Button_Clicked(object sender, EventArgs e)
+        {
+            TaskcompletionSource.SetResult(true);
+        }
+
+
+        public async void Cancel()
+        {
+            TaskcompletionSource.SetResult(false);
+        }
+    }
+}

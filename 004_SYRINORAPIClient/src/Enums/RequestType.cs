@@ -1,0 +1,13 @@
+namespace SYRINOR.APIClient.Enums
+{
+    /// <summary>
+    /// HTTP methods that RestService.Handle dispatches.
+    /// </summary>
+    public enum RequestType
+    {
+        Get,
+        Post,
+        Put,
+        Delete
+    }
+}
