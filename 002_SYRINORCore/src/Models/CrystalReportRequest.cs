@@ -1,4 +1,5 @@
 using SYRINOR.Core.Common;
+using SYRINOR.Core.DTO;
 using System.Collections.Generic;
 
 namespace SYRINOR.Core.Models

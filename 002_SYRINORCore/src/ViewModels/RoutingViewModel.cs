@@ -39,7 +39,7 @@ namespace SYRINOR.Core.ViewModels
         /// <summary>
         /// List of all Routing Actions.
         /// </summary>
-        public IEnumerable<RoutingAction> RoutingActionList { get; set; }
+        public IEnumerable<Models.Global.RoutingAction> RoutingActionList { get; set; }
 
         /// <summary>
         /// List of Urgencies.

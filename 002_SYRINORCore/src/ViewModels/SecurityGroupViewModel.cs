@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SYRINOR.Core.DTO;
+using SYRINOR.Core.Models.Policy;
 using SYRINOR.Core.Models;
 
 namespace SYRINOR.Core.ViewModels

@@ -1,5 +1,4 @@
 using SYRINOR.Core.GuardClauses;
-using Microsoft.VisualStudio.Validation;
 using System.Collections.Generic;
 using System.Linq;
 namespace SYRINOR.Core.Models.Policy

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Core.ViewModels;
 
-namespace SYRINOR.Mobile.Models
+namespace SYRINOR.Core.ViewModels
 {
     /// <summary>
     /// Transaction with its form and data, for the mobile form screen.

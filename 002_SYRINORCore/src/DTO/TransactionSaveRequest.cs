@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using SYRINOR.Core.DTO;
 
-namespace SYRINOR.Mobile.Models
+namespace SYRINOR.Core.DTO
 {
     /// <summary>
     /// Form data for saving a transaction, keyed by section name, each holding a list of rows.

@@ -2,7 +2,7 @@ using System;
 using SYRINOR.Core.Models;
 using SYRINOR.Core.Models.Workflow;
 
-namespace SYRINOR.Mobile.Models
+namespace SYRINOR.Core.DTO
 {
     /// <summary>
     /// Routing action to save, carrying the transaction data of type T.

@@ -1,0 +1,9 @@
+namespace SYRINOR.Core.DTO.RecurringBilling
+{
+    /// <summary>
+    /// Bank offered on the recurring billing screen.
+    /// </summary>
+    public class Bank
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace SYRINOR.Core.Models
+{
+    /// <summary>
+    /// Menu items of a security group arranged as a tree.
+    /// </summary>
+    public class MenuItemTree
+    {
+    }
+}
