@@ -1,8 +1,6 @@
 using SYRINOR.APIClient;
-using SYRINOR.APIClient.Repositories;
 using SYRINOR.Core.DTO.PushNotification;
 using SYRINOR.Core.Models;
-using SYRINOR.Core.Models.FormLogicModels;
 using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Core.ViewModels;
 using SYRINOR.Mobile.Decorators;
@@ -14,7 +12,6 @@ using SYRINOR.Mobile.Services;
 using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Mobile.Utils;
 using SYRINOR.Mobile.ViewModels.CusomViewsViewModels;
-using SYRINOR.Mobile.ViewModels.PopUpViewModels;
 using SYRINOR.Mobile.Views;
 using SYRINOR.Mobile.Views.Custom;
 using SYRINOR.Mobile.Views.PopUps;
@@ -32,6 +29,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+
+// XamlC compiles every page of this assembly, also those that carry no XamlCompilation attribute.
+[assembly: Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 
 namespace SYRINOR.Mobile
 {
@@ -84,7 +84,7 @@ namespace SYRINOR.Mobile
         {
             // Handlers are attached on the main thread. On Huawei devices none are attached, and
             // any exception during setup is dropped.
-            Device.BeginInvokeOnMainThread(() =>
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
             {
                 try
                 {
@@ -167,7 +167,7 @@ namespace SYRINOR.Mobile
             // type.
             if (e.Page.GetType() == typeof(NewTransactionFormPopup))
             {
-                ((NewTransactionFormPopup)e.Page).FormLogic.ExecuteCalculationsAfterPopupPush();
+                ((NewTransactionFormPopup)e.Page).FormLogic.ExecuteCalculationsAfterPopupPush(null, false);
             }
 
             // Sent for every popup pushed, after any form calculations.

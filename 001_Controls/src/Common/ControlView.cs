@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 using Controls.Interfaces;
 using Controls.ViewModel.Common;
-using Controls.ViewModel.Controls;
 using static Controls.Helpers.Debug;
 
 namespace Controls.Common
@@ -198,7 +197,7 @@ namespace Controls.Common
                 if (e.PropertyName == nameof(InputView.Text))
                 {
                     var tempEntry = (Entry)sender;
-                    Log(MethodBase.GetCurrentMethod(), msg: tempEntry.Text);
+                    Log(MethodBase.GetCurrentMethod(), message: tempEntry.Text);
                 }
             }
         }

@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Controls.Logic.ListLogic))]
+
 namespace Controls.Logic
 {
     /// <summary>

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Controls.Logic.LocationLogic))]
+
 namespace Controls.Logic
 {
     public class LocationLogic : ILocationLogic

@@ -7,6 +7,8 @@ using Controls.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Controls.Logic.PermissionsLogic))]
+
 namespace Controls.Logic
 {
     /// <summary>

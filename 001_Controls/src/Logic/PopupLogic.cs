@@ -15,6 +15,8 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Controls.Logic.PopupLogic))]
+
 namespace Controls.Logic
 {
     /// <summary>

@@ -11,6 +11,8 @@ using Controls.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(Controls.Logic.UploadFileLogic))]
+
 namespace Controls.Logic
 {
     public class UploadFileLogic : IUploadFile

@@ -1,3 +1,4 @@
+using Controls.Interfaces;
 using Controls.Logic;
 using Controls.Models;
 using Controls.ViewModel.Common;

@@ -10,6 +10,9 @@ namespace Controls.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Portrait : ControlView
     {
+        // A C# reference to the toolkit, so that XamlC resolves its xmlns in every XAML file.
+        internal static readonly System.Type TouchEffectType = typeof(TouchEffect);
+
         public Portrait()
         {
             InitializeComponent();

@@ -7,7 +7,7 @@ using static Controls.ViewModel.SignatureViewModel;
 namespace Controls.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Signature : Common.ControlView
+    public partial class Signature : Controls.Common.ControlView
     {
         /// <summary>
         /// 서명 완료 시

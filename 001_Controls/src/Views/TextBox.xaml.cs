@@ -48,7 +48,7 @@ namespace Controls.Views
         {
             Unfocused(this);
             TextBoxViewModel.IsEditing = false;
-            if (TextBoxViewModel.DataType == Enum.EControlDataType.Integer || TextBoxViewModel.DataType == Enum.EControlDataType.Double || TextBoxViewModel.DataType == Enum.EControlDataType.Long)
+            if (TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Integer || TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Decimal)
             {
                 // Numeric types only: the separators removed on focus are restored from the
                 // formatted display value once editing ends.
@@ -58,7 +58,7 @@ namespace Controls.Views
         void Entry_Focused(object sender, FocusEventArgs e)
         {
             TextBoxViewModel.IsEditing = true;
-            if (TextBoxViewModel.DataType == Enum.EControlDataType.Integer || TextBoxViewModel.DataType == Enum.EControlDataType.Double || TextBoxViewModel.DataType == Enum.EControlDataType.Long)
+            if (TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Integer || TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Decimal)
             {
                 if (!string.IsNullOrEmpty(TextBoxViewModel.StringValue))
                 {

@@ -1,4 +1,3 @@
-using SYRINOR.Core.DTO.Location;
 using SYRINOR.Core.Models;
 using System.Collections.Generic;
 

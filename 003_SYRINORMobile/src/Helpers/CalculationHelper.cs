@@ -514,7 +514,7 @@ namespace SYRINOR.Mobile.Helpers
             return result;
         }
 
-        public static bool ObjToBool(object objectValue, bool defaultValue)
+        public static bool ObjToBool(object objectValue, bool defaultValue = false)
         {
             try
             {

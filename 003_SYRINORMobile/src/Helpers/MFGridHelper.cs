@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SYRINOR.Core.Models.Workflow;
-using SYRINOR.Core.Utilities;
 using SYRINOR.Mobile.Models;
 using Newtonsoft.Json;
 using Plugin.Media;
@@ -10,6 +9,7 @@ using Plugin.Media.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Image = Xamarin.Forms.Image;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Helpers
 {

@@ -5,7 +5,6 @@ using SYRINOR.Core.Common;
 using SYRINOR.Core.DTO;
 using SYRINOR.Core.Models;
 using SYRINOR.Core.Models.Workflow;
-using SYRINOR.Core.Utilities;
 using SYRINOR.Mobile.Models;
 using Newtonsoft.Json;
 
@@ -36,7 +35,7 @@ namespace SYRINOR.Mobile.Helpers
                         { 
                             Name = "UserId",
                             Value = userId,
-                            Type = Core.Enums.DataType.String
+                            Type = Core.Enums.DataType.Text
                         }
                     };
                     // This replaces any parameter list copied from the query instead of adding to
@@ -101,7 +100,7 @@ namespace SYRINOR.Mobile.Helpers
                                 { 
                                     Name = fieldView.Field.FieldName,
                                     Value = fieldView.StringValue,
-                                    Type = Core.Enums.DataType.String
+                                    Type = Core.Enums.DataType.Text
                                 };
                                 parametersToAdd.Add(param);
                             }
@@ -156,7 +155,7 @@ namespace SYRINOR.Mobile.Helpers
                                 { 
                                     Name = fieldViewList[columnParamField.FieldId].Field.FieldName,
                                     Value = fieldViewList[columnParamField.FieldId].StringValue,
-                                    Type = Core.Enums.DataType.String
+                                    Type = Core.Enums.DataType.Text
                                 });
                             }
                         }
@@ -210,7 +209,7 @@ namespace SYRINOR.Mobile.Helpers
                 {
                     Name = "UserId",
                     Value = userId,
-                    Type = Core.Enums.DataType.String
+                    Type = Core.Enums.DataType.Text
                 }
             };
 

@@ -28,6 +28,7 @@ namespace SYRINOR.Mobile.Helpers
         public static string InboxTransactionModel { get => "ITM_"; }
         public static string NewRoutingModel { get => "NRM_"; }
         public static string InboxRoutingModel { get => "IRM_"; }
+        public static string AddNewWorkflow { get => NewRoutingModel; }
         public static string LogError { get => "LogError"; }
         public static string MediaFiles { get => "MediaFiles"; }
         public static string CurrentFormId { get => "CFID"; }

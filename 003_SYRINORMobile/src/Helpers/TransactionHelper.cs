@@ -1,5 +1,5 @@
+using SYRINOR.Core.ViewModels;
 using SYRINOR.Mobile.Models;
-using SYRINOR.Mobile.Resources.Languages;
 using SYRINOR.Mobile.Views;
 using Newtonsoft.Json;
 using System;

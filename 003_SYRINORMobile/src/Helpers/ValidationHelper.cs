@@ -1,7 +1,5 @@
-using SYRINOR.Mobile.Interfaces.Ui;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Queries;
-using SYRINOR.Mobile.Resources.Languages;
 using SYRINOR.Mobile.Utils;
 using SYRINOR.Mobile.Views;
 using Newtonsoft.Json;
@@ -44,7 +42,7 @@ namespace SYRINOR.Mobile.Helpers
                                 {
                                     Name = objectsInForm[columnParameterField.FieldId].Field.FieldName,
                                     Value = objectsInForm[columnParameterField.FieldId].StringValue,
-                                    Type = Core.Enums.DataType.String
+                                    Type = Core.Enums.DataType.Text
                                 });
                             }
                         }

@@ -18,6 +18,8 @@ using Xamarin.Forms.GoogleMaps;
 using Application = Xamarin.Forms.Application;
 using Device = SYRINOR.Core.Models.Device;
 using DeviceType = SYRINOR.Core.Models.Global.DeviceType;
+using Tenant = SYRINOR.Mobile.Models.Tenant;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Helpers
 {
@@ -474,7 +476,7 @@ namespace SYRINOR.Mobile.Helpers
                         }
                         else
                         {
-                            transactionData[uploadColumnId][0][uploadFieldId.ToString()] = stringValue.Split(",");
+                            transactionData[uploadColumnId][0][uploadFieldId.ToString()] = stringValue.Split(',');
 
                         }
 
@@ -1041,7 +1043,7 @@ namespace SYRINOR.Mobile.Helpers
             {
                 for (int i = 0; i < dates.Length; i++)
                 {
-                    var date = dates[i].Split("/");
+                    var date = dates[i].Split('/');
                     if (date.Length == 3)
                     {
                         var dayInfo = new List<int>();
@@ -1111,7 +1113,7 @@ namespace SYRINOR.Mobile.Helpers
             var lon = 0d;
             if (!string.IsNullOrEmpty(defaultValue))
             {
-                var temp = defaultValue.Split(" ");
+                var temp = defaultValue.Split(' ');
                 if (temp.Length == 2)
                 {
                     double.TryParse(temp[0], out lat);

@@ -229,7 +229,7 @@ namespace SYRINOR.Mobile.Helpers
         /// Only adds the button when the binding context is a non-null BaseViewModel; any other
         /// type throws on the cast and is logged.
         /// </summary>
-        public static void SetBackButton(ContentPage contentPage)
+        public static void SetBackButton(this ContentPage contentPage)
         {
             try
             {

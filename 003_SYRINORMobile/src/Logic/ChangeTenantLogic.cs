@@ -8,6 +8,7 @@ using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Mobile.Views;
 using SYRINOR.Mobile.Views.PopUps;
 using Xamarin.Forms;
+using Tenant = SYRINOR.Mobile.Models.Tenant;
 
 namespace SYRINOR.Mobile.Logic
 {

@@ -21,6 +21,7 @@ using Rg.Plugins.Popup.Services;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Logic
 {
@@ -873,13 +874,13 @@ namespace SYRINOR.Mobile.Logic
                 // it is set again after the push.
                 if (Device.RuntimePlatform == "iOS")
                 {
-                    Helpers.App.SetScreenOrientation(DeviceOrientation.Horizontal);
+                    App.SetScreenOrientation(DeviceOrientation.Horizontal);
                 }
                 // maximize it and add it to the Horizontal view
                 this.HorizontalGridPopup = new HorizontalGridPopup();
                 await PopupNavigation.Instance.PushAsync(this.HorizontalGridPopup);
 
-                Helpers.App.SetScreenOrientation(DeviceOrientation.Horizontal);
+                App.SetScreenOrientation(DeviceOrientation.Horizontal);
 
                 grid.MaximizeIcon.Source = "icon_Minimize.png";
                 this.HorizontalGridPopup.GridLayout.Children.Add(grid);
@@ -891,7 +892,7 @@ namespace SYRINOR.Mobile.Logic
                 // because a view can have only one parent.
                 grid.OriginalParent.Children.Add(grid);
                 grid.MaximizeIcon.Source = "icon_Maximize.png";
-                Helpers.App.SetScreenOrientation(DeviceOrientation.Vertical);
+                App.SetScreenOrientation(DeviceOrientation.Vertical);
 
                 await PopupNavigation.Instance.RemovePageAsync(this.HorizontalGridPopup);
                 this.HorizontalGridPopup = null;

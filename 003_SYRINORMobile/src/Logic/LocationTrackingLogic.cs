@@ -1,17 +1,14 @@
 using Akavache;
 using SYRINOR.Core.Models;
-using SYRINOR.Core.Ql;
 using SYRINOR.Core.ViewModels;
 using Controls.Interfaces;
 using Controls.Views.Popups.PopupContents;
 using Microcharts;
 using Microcharts.Forms;
-using SYRINOR.Mobile.Cells;
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Services;
 using SYRINOR.Mobile.Views;
-using SYRINOR.Mobile.DataTemplates.Samples;
 using Newtonsoft.Json;
 using Services = SYRINOR.Mobile.Services;
 using Xamarin.Forms;

@@ -1,5 +1,4 @@
 using SYRINOR.Mobile.CacheModels;
-using SYRINOR.Mobile.Cells;
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Services;
@@ -9,7 +8,6 @@ using SYRINOR.Mobile.Views.PopUps;
 using Controls.Views.Popups.PopupContents;
 using Microsoft.AspNetCore.SignalR.Client;
 using Rg.Plugins.Popup.Services;
-using SYRINOR.Mobile.DataTemplates.Samples;
 using SYRINOR.Mobile.Interfaces;
 using System;
 using System.Linq;

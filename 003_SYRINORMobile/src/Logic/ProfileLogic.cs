@@ -9,7 +9,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using static Controls.Views.Popups.PopupContents;
+using Controls.Views.Popups.PopupContents;
 
 namespace SYRINOR.Mobile.Logic
 {

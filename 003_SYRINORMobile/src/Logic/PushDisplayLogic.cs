@@ -1,7 +1,6 @@
 using SYRINOR.Core.DTO.PushNotification;
 using SYRINOR.Mobile.Enums;
 using SYRINOR.Mobile.Helpers;
-using SYRINOR.Mobile.Pages;
 using System;
 using System.Reflection;
 using Xamarin.Forms;

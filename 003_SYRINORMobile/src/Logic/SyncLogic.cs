@@ -1,7 +1,7 @@
+using SYRINOR.Core.DTO;
 using SYRINOR.Core.Models;
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Models;
-using SYRINOR.Mobile.Pages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Logic
 {

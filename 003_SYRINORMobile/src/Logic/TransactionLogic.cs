@@ -10,6 +10,7 @@ using SYRINOR.Mobile.Views.PopUps;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Logic
 {

@@ -16,6 +16,7 @@ using SYRINOR.Mobile.Views.PopUps;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Logic
 {
@@ -384,7 +385,7 @@ namespace SYRINOR.Mobile.Logic
                         canPass = CheckComment(FormLogic.ActivityActions.ContainsKey("Force comment when resubmitting"), routingCommentView);
                         message = x + " " + ValueHelper.Translate(null, "isRequired", "Comment is required");
                     }
-                    else if (action == (int)RoutingAction.ResubmitToPreviousPosition)
+                    else if (action == (int)RoutingAction.ResubmitToPrevious)
                     {
                         canPass = CheckComment(FormLogic.ActivityActions.ContainsKey("Force comment when resubmitting to previous pos"), routingCommentView);
                         message = x + " " + ValueHelper.Translate(null, "isRequired", "Comment is required");
@@ -416,7 +417,7 @@ namespace SYRINOR.Mobile.Logic
                         case (int)RoutingAction.Reassign:
                         case (int)RoutingAction.Wait:
                         case (int)RoutingAction.Back:
-                        case (int)RoutingAction.Saved:
+                        case (int)RoutingAction.Save:
                         case (int)RoutingAction.End:
                         case (int)RoutingAction.Hold:
                             break;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using SYRINOR.Core.ViewModels;
+using SYRINOR.Core.DTO;
 
 namespace SYRINOR.Mobile.Models
 {

@@ -70,7 +70,7 @@ namespace SYRINOR.Mobile.Models
 
         public FieldView CreateFinderView(Field field)
         {
-            Finder finder = new Finder();
+            Controls.Views.Finder finder = new Controls.Views.Finder();
             FieldView fieldView = ControlHelper.CreateFieldView(field, FieldViewType.Finder, finder,Prefix);
             finder.FinderClicked += fieldView.FinderClicked;
             return fieldView;
@@ -289,7 +289,7 @@ namespace SYRINOR.Mobile.Models
 
         public FieldView CreateSiteView(Field field)
         {
-            Finder finder = new Finder();
+            Controls.Views.Finder finder = new Controls.Views.Finder();
             FieldView fieldView = ControlHelper.CreateFieldView(field, FieldViewType.Finder, finder,Prefix);
             // Same Finder control as CreateFinderView but routed to SiteClicked instead of
             // FinderClicked.

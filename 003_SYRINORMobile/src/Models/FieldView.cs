@@ -14,17 +14,14 @@ using Controls.Models.Interfaces;
 using Controls.ViewModel.Common;
 using Controls.Views;
 using Controls.Views.Interfaces;
-using Controls.Models.FieldInfo;
 using SYRINOR.Mobile.Views.PopUps;
 using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Mobile.Views;
 using Xamarin.Essentials;
 using SYRINOR.Core.DTO;
-using SYRINOR.Mobile.DataStores;
 using SYRINOR.Mobile.Models.DropDownModels;
 using SYRINOR.Mobile.Views.ViewCells;
 using SYRINOR.Mobile.Logic;
-using SYRINOR.Core.Models.Interfaces;
 
 namespace SYRINOR.Mobile.Models
 {
@@ -264,7 +261,7 @@ namespace SYRINOR.Mobile.Models
             dropDown.IsLoading = false;
         }
 
-        public async void FinderClicked(Finder finder)
+        public async void FinderClicked(Controls.Views.Finder finder)
         {
             var selected = await CreateDropDown_FinderSelectionPopup(typeof(FinderViewCell), finder);
             if (selected != null)
@@ -375,7 +372,7 @@ namespace SYRINOR.Mobile.Models
         /// Site picker allows several choices; the selected site ids are saved as one
         /// comma-separated string.
         /// </summary>
-        public async void SiteClicked(Finder finder)
+        public async void SiteClicked(Controls.Views.Finder finder)
         {
             ServiceResult<List<Site>> requestResult = await this.SiteService.GetAllAsync();
             if (requestResult.IsSuccess)
@@ -438,7 +435,7 @@ namespace SYRINOR.Mobile.Models
             try
             {
                 // Quotes are removed from the default value before it is used as the URL.
-                await Browser.OpenAsync(new Uri(Field.DefaultValue.Replace("\"", string.Empty)), BrowserLaunchMode.SystemPreferred);
+                await Xamarin.Essentials.Browser.OpenAsync(new Uri(Field.DefaultValue.Replace("\"", string.Empty)), BrowserLaunchMode.SystemPreferred);
             }
             catch (Exception exception)
             {
@@ -491,7 +488,7 @@ namespace SYRINOR.Mobile.Models
                         var queryParameter = new QueryParameter
                         {
                             Name = FormLogic.ObjectsInForm[parameter.FieldId].Field.FieldName,
-                            Type = Core.Enums.DataType.String,
+                            Type = Core.Enums.DataType.Text,
                             Value = FormLogic.ObjectsInForm[parameter.FieldId].StringValue
                         };
                         if (string.IsNullOrEmpty(FormLogic.ObjectsInForm[parameter.FieldId].StringValue))

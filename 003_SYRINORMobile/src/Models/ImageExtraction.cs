@@ -1,3 +1,4 @@
+using SYRINOR.Core.ViewModels;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

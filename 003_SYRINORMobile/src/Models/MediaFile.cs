@@ -69,7 +69,7 @@ namespace SYRINOR.Mobile.Models
                 {
                     var options = new[]
                     {
-                        new PromptOption(text: "Ok", image: "warning.png",
+                        new PromptOption(description: "Ok", imageSource: "warning.png",
                             color: Color.White)
                     };
 

@@ -84,10 +84,10 @@ namespace SYRINOR.Mobile.Queries
 
                 if (result.IsSuccess)
                 {
-                    return Result.Success(result);
+                    return CSharpFunctionalExtensions.Result.Success(result);
                 }
 
-                return Result.Failure<IdentityResult>(result.Error);
+                return CSharpFunctionalExtensions.Result.Failure<IdentityResult>(result.Error);
             }
 
             public async void Login()

@@ -1,4 +1,5 @@
 using System;
+using System.Reactive.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using Akavache;
@@ -6,7 +7,6 @@ using SYRINOR.Core.DTO;
 using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Mobile.CacheModels;
 using SYRINOR.Mobile.Models;
-using SYRINOR.Mobile.Results;
 using SYRINOR.Mobile.Services.Interfaces;
 using Newtonsoft.Json;
 

@@ -1,4 +1,5 @@
 using SYRINOR.Core.Models;
+using SYRINOR.Core.ViewModels;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Queries;
 using SYRINOR.Mobile.Services.Interfaces;
@@ -6,6 +7,7 @@ using SYRINOR.Mobile.Utils;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -229,7 +231,7 @@ namespace SYRINOR.Mobile.Services
                 var tempVm = JsonConvert.DeserializeObject<TransactionViewModel>(tempVmJson);
                 tempVm.TransactionData = JsonConvert.DeserializeObject<Dictionary<string, List<Dictionary<string, object>>>>(tempTransactionDataJson);
                 var extraction = Helpers.TransactionHelper.ExtractTransactionAttachmentsIds(tempVm);
-                foreach (var (key, value) in extraction.ImageIds)
+                foreach (var (key, value) in extraction.ImageIds.Select(x => (x.Key, x.Value)))
                 {
                     Helpers.VisualHelper.Toast(key + " - " + value, "syrinor_icon.png", false, 4);
                     // Throws if the value is not numeric or not in the cached media list, which

@@ -11,6 +11,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
+using StaticValues = SYRINOR.Mobile.Helpers.StaticValues;
 
 namespace SYRINOR.Mobile.Services
 {

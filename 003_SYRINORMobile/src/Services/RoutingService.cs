@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Services
 {
@@ -144,12 +145,11 @@ namespace SYRINOR.Mobile.Services
             }
         }
 
-        public async Task<ServiceResult<int>> RouteActionAsync(SYRINOR.Mobile.Models.RoutingSaveRequest<TransactionViewModel> routingSaveRequest)
+        public async Task<ServiceResult<int>> RouteActionAsync(RoutingSaveRequest<TransactionViewModel> routingSaveRequest)
         {
             try
             {
-                // The mobile request is converted to the Core DTO by a JSON round trip, so only
-                // properties whose names match both types are carried across.
+                // A copy of the request, made by a JSON round trip, is sent.
                 var executeRequest = JsonConvert.DeserializeObject<SYRINOR.Core.DTO.RoutingSaveRequest<SYRINOR.Core.ViewModels.TransactionViewModel>>(JsonConvert.SerializeObject(routingSaveRequest));
                 var result = await GetWorkflowResult.Handle(new GetWorkflowResult(executeRequest));
                 if (result.IsSuccess)

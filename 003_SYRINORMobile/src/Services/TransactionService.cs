@@ -130,13 +130,12 @@ namespace SYRINOR.Mobile.Services
 				return new ServiceResult<TransactionViewModel>(ex.Message);
 			}
 		}
-		public async Task<ServiceResult<int>> ActionTransactionAsync(Models.TransactionSaveRequest transactionSaveRequest)
+		public async Task<ServiceResult<int>> ActionTransactionAsync(TransactionSaveRequest transactionSaveRequest)
 		{
 			try
 			{
 				var isInbox = transactionSaveRequest.TransactionId > 0;
-				// The mobile request is converted to the core DTO by a JSON round trip, so only
-				// properties with matching names carry over.
+				// A copy of the request, made by a JSON round trip, is sent.
 				var request = JsonConvert.DeserializeObject<Core.DTO.TransactionSaveRequest>(JsonConvert.SerializeObject(transactionSaveRequest));
 
 				var result = await GetTransactionResult.Handle(new GetTransactionResult(request, isInbox));

@@ -1,6 +1,4 @@
 using SYRINOR.Core.Models.Workflow;
-using SYRINOR.Mobile.Behaviours;
-using SYRINOR.Mobile.Controls;
 using SYRINOR.Mobile.Enums;
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Logic;

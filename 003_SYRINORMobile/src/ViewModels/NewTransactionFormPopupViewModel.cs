@@ -1,7 +1,6 @@
 using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Mobile.Logic;
 using SYRINOR.Mobile.Models;
-using SYRINOR.Mobile.Views.FormComponents;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

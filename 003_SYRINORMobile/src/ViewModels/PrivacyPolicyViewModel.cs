@@ -1,7 +1,4 @@
-using SYRINOR.Core.Models.UserAccount;
-using SYRINOR.Mobile.DependencyInterface;
 using SYRINOR.Mobile.Helpers;
-using SYRINOR.Mobile.Helpers.Debug;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Services;
 using Xamarin.Essentials;
@@ -31,7 +28,7 @@ namespace SYRINOR.Mobile.ViewModels {
         }
 
         private void Link(object obj) {
-            Browser.OpenAsync(new Uri("https://appservices.example/privacypolicy"), BrowserLaunchMode.SystemPreferred);
+            Xamarin.Essentials.Browser.OpenAsync(new Uri("https://appservices.example/privacypolicy"), BrowserLaunchMode.SystemPreferred);
         }
     }
 }

@@ -7,7 +7,6 @@ using SYRINOR.Mobile.Logic;
 using SYRINOR.Mobile.Models.DropDownModels;
 using SYRINOR.Mobile.ViewModels.Parameters;
 using SYRINOR.Mobile.Views.PopUps;
-using SYRINOR.Mobile.Views.Profile.Popup;
 using SYRINOR.Mobile.Views.ViewCells;
 using Controls.Models;
 using Controls.Models.Interfaces;

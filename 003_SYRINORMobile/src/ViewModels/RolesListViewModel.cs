@@ -4,7 +4,6 @@ using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.Models.DropDownModels;
-using SYRINOR.Mobile.Views.Profile.Popup;
 using SYRINOR.Mobile.Views.ViewCells;
 using Controls.Models;
 using Xamarin.Forms;

@@ -10,6 +10,7 @@ using Xamarin.Forms;
 
 namespace Controls.Views.Popups;
 
+[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 public partial class PromptPopup : PopupPage {
     public PromptPopup(PromptOption[] options, string heading, Color color) {
         InitializeComponent();

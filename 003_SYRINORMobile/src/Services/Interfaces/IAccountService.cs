@@ -1,7 +1,7 @@
 using System.Threading.Tasks;
-using SYRINOR.Core.DTO.Authentication;
 using SYRINOR.Core.Models;
 using SYRINOR.Mobile.Models;
+using Tenant = SYRINOR.Core.Models.Tenant;
 
 namespace SYRINOR.Mobile.Services.Interfaces
 {

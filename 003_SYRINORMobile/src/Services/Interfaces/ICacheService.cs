@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using SYRINOR.Core.DTO.Location;
 using SYRINOR.Core.Models;
 using SYRINOR.Core.Models.Workflow;
 using SYRINOR.Mobile.CacheModels;

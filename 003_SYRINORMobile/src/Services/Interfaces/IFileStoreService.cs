@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using SYRINOR.Core.ViewModels;
 using SYRINOR.Mobile.Models;
 using System.Collections.Generic;
 

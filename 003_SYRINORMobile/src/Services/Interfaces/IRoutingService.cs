@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using SYRINOR.Core.DTO;
 using SYRINOR.Core.Models;
 using SYRINOR.Mobile.Models;
+using TransactionViewModel = SYRINOR.Core.ViewModels.TransactionViewModel;
 
 namespace SYRINOR.Mobile.Services.Interfaces
 {

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using SYRINOR.Core.ViewModels;
+using SYRINOR.Core.DTO;
 using SYRINOR.Mobile.Models;
 
 namespace SYRINOR.Mobile.Services.Interfaces

@@ -14,6 +14,9 @@ namespace SYRINOR.Mobile.Views.MFGrid
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MFGrid : ContentView
     {
+        // A C# reference to the toolkit, so that XamlC resolves its xmlns in every XAML file.
+        internal static readonly System.Type TouchEffectType = typeof(TouchEffect);
+
         public event MFGridViewModel.EnterFullScreenModeEvent EnterFullScreenMode;
         public StackLayout OriginalParent { get; set; }
         public Image MaximizeIcon => maximizeIcon;

@@ -1,13 +1,13 @@
 using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Services.Interfaces;
 using Controls;
-using Controls.Controls.Controls;
-using Controls.Controls.Dialogs;
 using Controls.Helpers;
 using Controls.Models;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using CalculationHelper = SYRINOR.Mobile.Helpers.CalculationHelper;
+using StaticValues = SYRINOR.Mobile.Helpers.StaticValues;
 
 namespace SYRINOR.Mobile.Views.MFGrid
 {
@@ -93,7 +93,7 @@ namespace SYRINOR.Mobile.Views.MFGrid
 
             if (IsHeader)
             {
-                return MFGridHelper.ContentLabel(value: value, IsHeader: IsHeader, ControlTypeId: ControlTypeId);
+                return MFGridHelper.ContentLabel(value, IsHeader, ControlTypeId);
             }
 
             if (ControlTypeId == (int)ControlTypeEnum.Checkbox)
@@ -113,7 +113,7 @@ namespace SYRINOR.Mobile.Views.MFGrid
             {
                 value = ConfirmNumberValue(value);
 
-                view = MFGridHelper.ContentLabel(value: value, IsHeader: IsHeader, ControlTypeId: ControlTypeId);
+                view = MFGridHelper.ContentLabel(value, IsHeader, ControlTypeId);
             }
 
             return view;

@@ -4,7 +4,6 @@ using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Logic;
 using SYRINOR.Mobile.Models;
 using SYRINOR.Mobile.ViewModels;
-using SYRINOR.Mobile.Views.Controls;
 using Xamarin.Essentials;
 using Microsoft.AspNetCore.SignalR.Client;
 using Rg.Plugins.Popup.Animations;

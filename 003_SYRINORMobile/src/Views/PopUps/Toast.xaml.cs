@@ -6,6 +6,7 @@ using SYRINOR.Mobile.Views.Custom;
 
 using Rg.Plugins.Popup.Pages;
 
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using XForms = Xamarin.Forms.Application;
