@@ -814,7 +814,8 @@ namespace SYRINOR.Server
             }
             var start = StartActivity(process);
             var action = (int?)Get(body, "RoutingActionId") ?? 0;
-            if (!start["routingActionIds"].Any(id => (int)id == action))
+            // Start is what the app sends once an activity is picked from several next ones.
+            if (!start["routingActionIds"].Any(id => (int)id == action) && action != Start)
             {
                 return Error(c, 400, $"Action {action} is not available at {start["activityName"]}.");
             }
@@ -859,7 +860,8 @@ namespace SYRINOR.Server
             var process = TenantProcess(me, (long)routing["processId"]);
             var activity = Activity(process, (long)routing["activityId"]);
             var action = (int?)Get(body, "RoutingActionId") ?? 0;
-            var allowed = activity["routingActionIds"].Any(id => (int)id == action) || (action == Reply && (int)routing["routingActionId"] == AdHoc);
+            var allowed = activity["routingActionIds"].Any(id => (int)id == action) || (action == Reply && (int)routing["routingActionId"] == AdHoc)
+                || (action == Start && activity["nextActivityIds"].Count() > 1);
             if (!allowed)
             {
                 return Error(c, 400, $"Action {action} is not available at {activity["activityName"]}.");

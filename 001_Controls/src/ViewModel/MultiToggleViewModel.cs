@@ -258,6 +258,11 @@ namespace Controls.ViewModel
             {
                 this.StringValue = this.Value;
             }
+            // A value that selects no option (a typed comment) reaches the field as it is.
+            if (this.ItemSource?.Find(x => x.Description == this.Value) == null && !int.TryParse(this.Value, out _))
+            {
+                base.DisplayValue();
+            }
         }
         /// <summary>
         /// Leaving read-only restores only items that still carry the disabled border colour, so

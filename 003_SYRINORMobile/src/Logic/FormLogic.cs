@@ -775,7 +775,8 @@ namespace SYRINOR.Mobile.Logic
                     if (!this.WaitForValidation)
                     {
                         this.FloatingActionButton.IsVisible = true;
-                        if (this.FloatingActionButton.Opacity == 0)
+                        // A fade-out still running from an earlier check is turned back too.
+                        if (this.FloatingActionButton.Opacity != 1)
                         {
                             this.FloatingActionButton.FadeTo(1);
                         }
