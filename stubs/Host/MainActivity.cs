@@ -53,7 +53,20 @@ namespace SYRINOR.Host
             DependencyService.Register<Droid.DeviceInfoService>();
             ChromeCustomTabsBrowser.Opened = url => Print("[browser] " + url);
             MessagingCenter.Subscribe<object, DeviceOrientation>(this, "DeviceOrientation", ForceScreenOrientation);
+            RegisterMobileTrackingService();
             return new App(GetPayLoad(payloadJson));
+        }
+
+        /// <summary>MainActivity.RegisterMobileTrackingService: with location allowed all the time, the tracking service starts once the app sends its schedule.</summary>
+        async void RegisterMobileTrackingService()
+        {
+            if (await Xamarin.Essentials.Permissions.CheckStatusAsync<Xamarin.Essentials.Permissions.LocationAlways>() != PermissionStatus.Granted)
+                return;
+            MessagingCenter.Subscribe<object, string>(this, StaticValues.LocationTrackingTimeSpan, (sender, schedule) =>
+            {
+                if (DeviceInfo.Manufacturer.ToString().ToLower() != StaticValues.Huawei)
+                    TrackUserLocationService.Start(schedule);
+            });
         }
 
         static PushNotificationPayload GetPayLoad(string payloadJson)

@@ -4,7 +4,7 @@ using SYRINOR.Core.Common;
 namespace SYRINOR.Core.Models
 {
     /// <summary>
-    /// Schedule that starts at StartDateTime while it is active.
+    /// Schedule that starts at StartDateTime while it is active; a tracked device reports its position every IntervalMinutes.
     /// </summary>
     public class Schedule : ModelAuditBase<int>
     {
@@ -19,5 +19,6 @@ namespace SYRINOR.Core.Models
         public int ScheduleId { get; set; }
         public bool IsActive { get; set; }
         public DateTime StartDateTime { get; set; }
+        public int IntervalMinutes { get; set; }
     }
 }

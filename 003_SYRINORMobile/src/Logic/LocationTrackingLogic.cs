@@ -30,9 +30,9 @@ namespace SYRINOR.Mobile.Logic
 			{
 				if (locationTrackingViewModel.LocationTrackingSetup.MustTrack)
 				{
-					// A missing cached user throws here, and the catch still returns whatever
+					// A missing cached user throws below, and the catch still returns whatever
 					// schedule was cached before.
-					User user = await BlobCache.UserAccount.GetObject<User>("User");
+					User user = CacheService.CacheData.User;
 					foreach (var locationTrackingUser in locationTrackingViewModel.LocationTrackingUsers)
 					{
 						if (locationTrackingUser.UserId == user.UserId)

@@ -65,13 +65,15 @@ namespace SYRINOR.Mobile.Logic
 			});
 			HubConnection.On<SignalRNotification>("user", item =>
 			{
-				UserChangeNotificationReceived(item);
+				// The hub calls back off the UI thread; the user's reload rebuilds pages.
+				MainThread.BeginInvokeOnMainThread(() => UserChangeNotificationReceived(item));
 			});
 
 			// Cleared before connecting, because ConnectToSignalR is fire-and-forget and its
 			// failures are only logged.
 			IsInitializing = false;
 			ConnectToSignalR();
+			LocationTrackingLogic.StartMobileLocationTracking();
 		}
 
 		public async Task OnSignalRMessageReceived(SignalRNotification item)

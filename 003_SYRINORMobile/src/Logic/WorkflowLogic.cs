@@ -214,9 +214,10 @@ namespace SYRINOR.Mobile.Logic
 
                 if (m != null)
                 {
-                    // Cleared before the form opens so an ad hoc user left from a previous form is
-                    // not attached to this one. Setting null does not fire an action.
+                    // Cleared before the form opens so an ad hoc user or activity left from a
+                    // previous form is not attached to this one. Setting null does not fire an action.
                     AdhocUser = null;
+                    SelectedActivity = null;
 
                     try
                     {

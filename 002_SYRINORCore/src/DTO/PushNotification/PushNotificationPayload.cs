@@ -10,6 +10,6 @@ namespace SYRINOR.Core.DTO.PushNotification
         public string Title { get; set; }
         public string Body { get; set; }
         public string PageToOpen { get; set; }
-        public DateTime DateTime { get; set; }
+        public DateTime DateTime { get; set; } = DateTime.Now;
     }
 }
