@@ -104,6 +104,10 @@ namespace SYRINOR.Host
         {
             var field = typeof(MessagingCenter).GetField("_subscriptions", BindingFlags.Instance | BindingFlags.NonPublic);
             (field?.GetValue(MessagingCenter.Instance) as IDictionary)?.Clear();
+            // Nor do the push plug-in's handlers.
+            var push = Plugin.FirebasePushNotification.CrossFirebasePushNotification.Current;
+            foreach (var handlers in push.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                handlers.SetValue(push, null);
         }
 
         /// <summary>Forms sends DisplayAlert and DisplayActionSheet to the platform through MessagingCenter.</summary>

@@ -1,0 +1,44 @@
+using System.Linq;
+using SYRINOR.Tests.Host;
+using Xunit;
+
+namespace SYRINOR.Tests.Jobs
+{
+    [Collection("Host")]
+    public class StartWorkflowTests
+    {
+        readonly HostFixture fixture;
+
+        public StartWorkflowTests(HostFixture fixture) => this.fixture = fixture;
+
+        [Fact]
+        public void APurchaseRequisitionWantsItsCommentThenReachesThePickedActivitysInbox()
+        {
+            var finance = new OtherUser(fixture, "carla");
+            long[] Waiting() => finance.Get("/api/v2/Routing/GetRoutableTransactions").Select(r => (long)r["routingId"]).ToArray();
+            var before = Waiting();
+
+            var host = fixture.LogIn("anna");
+            host.Tap("menu");
+            host.Tap("New - New Workflow");
+            host.Tap("Purchase Requisition");
+            host.Type("Item", "Toner");
+            host.Type("Amount", "120");
+            host.Tap("action_Create.png");
+            // The step's rule "Force comment when approving" refuses the action without a comment.
+            host.WaitFor("Comments Comment is required");
+            host.Tap("Comment is required");
+            Assert.Equal(before, Waiting());
+            host.Type("Comments", "For the printer");
+            host.Tap("action_Create.png");
+            host.Tap("Finance review");
+            host.WaitFor("Popup: Toast");
+
+            var started = finance.Get("/api/v2/Routing/GetRoutableTransactions").Single(r => !before.Contains((long)r["routingId"]));
+            host = fixture.LogIn("carla");
+            host.Tap("menu");
+            host.Tap("Inbox - Workflow");
+            host.WaitFor((string)started["documentNumber"]);
+        }
+    }
+}
