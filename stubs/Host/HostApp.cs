@@ -208,11 +208,16 @@ namespace SYRINOR.Host
             return done;
         }
 
-        /// <summary>Hands the device a file for the next picker or camera (none queued = the person cancels).</summary>
-        public void File(string path)
+        /// <summary>Hands the device a file: a barcode scanner on the screen scans it, else the next picker or camera gets it (none queued = the person cancels).</summary>
+        public string File(string path)
         {
+            path = System.IO.Path.GetFullPath(path);
+            var scanned = Act(() => Screen.Scan(path));
+            if (scanned != null)
+                return scanned;
             lock (Essentials.Platform.FilesToPick)
-                Essentials.Platform.FilesToPick.Enqueue(System.IO.Path.GetFullPath(path));
+                Essentials.Platform.FilesToPick.Enqueue(path);
+            return "queued " + path;
         }
 
         public void Position(double latitude, double longitude) => Essentials.Platform.Position = new Essentials.Location(latitude, longitude);

@@ -16,7 +16,7 @@ namespace SYRINOR.Host
                        a NAME with spaces goes in quotes: type ""Your name"" Bob
   back                 the hardware back button
   wait [SECONDS]       wait until the app has settled
-  file PATH            hand the next file picker or camera this file
+  file PATH            hand the next file picker or camera this file (a barcode scanner on the screen scans it)
   position LAT LNG     the device's location
   network on|off       the device's network (airplane mode)
   push JSON            a push notification arrives with this data (Title, Body, PageToOpen)
@@ -64,7 +64,7 @@ namespace SYRINOR.Host
                             var seconds = rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 20;
                             Console.WriteLine(host.Wait(TimeSpan.FromSeconds(seconds)) ? "settled" : "still busy");
                             break;
-                        case "file": host.File(rest); Console.WriteLine("queued " + Path.GetFullPath(rest)); break;
+                        case "file": Console.WriteLine(host.File(rest)); break;
                         case "position":
                             var lat = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             host.Position(lat[0], lat[1]);

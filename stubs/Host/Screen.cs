@@ -441,6 +441,13 @@ namespace SYRINOR.Host
                 ?? candidates.FirstOrDefault(e => Keys(e).Any(k => k.IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0));
         }
 
+        /// <summary>The camera of a barcode scanner on the screen sees the image: what it read, or null with no scanner scanning.</summary>
+        public string Scan(string path)
+        {
+            var scanner = All(Popups().LastOrDefault() ?? Current(MainPage)).OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault(s => s.IsScanning);
+            return scanner == null ? null : "scanned: " + (scanner.ScanImage(path)?.Text ?? "no barcode found");
+        }
+
         // ---------------------------------------------------------------- tapping
 
         static bool Touchable(Element e) =>

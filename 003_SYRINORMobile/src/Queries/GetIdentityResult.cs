@@ -92,6 +92,9 @@ namespace SYRINOR.Mobile.Queries
 
             public async void Login()
             {
+                // The source of the call that started this action: a later call replaces the
+                // shared one, and must not take this call's result.
+                var taskCompletionSource = this.taskCompletionSource;
                 var browser = DependencyService.Get<IBrowser>();
 
                 var options = new OidcClientOptions
@@ -133,6 +136,7 @@ namespace SYRINOR.Mobile.Queries
 
             public async void Logout()
             {
+                var taskCompletionSource = this.taskCompletionSource;
                 var browser = DependencyService.Get<IBrowser>();
 
                 var options = new OidcClientOptions
@@ -166,6 +170,7 @@ namespace SYRINOR.Mobile.Queries
 
             public async void RefreshOAuthToken()
             {
+                var taskCompletionSource = this.taskCompletionSource;
                 var browser = DependencyService.Get<IBrowser>();
 
                 var options = new OidcClientOptions
