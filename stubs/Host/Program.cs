@@ -11,7 +11,8 @@ namespace SYRINOR.Host
     {
         const string Help = @"Commands:
   show                 print the screen (page, menu, popups, alerts)
-  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu)
+  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu;
+                       ""CAPTION > TEXT"": the one beside CAPTION)
   type NAME TEXT       enter TEXT into the input named NAME (or with that placeholder or caption);
                        a NAME with spaces goes in quotes: type ""Your name"" Bob
   back                 the hardware back button

@@ -424,6 +424,16 @@ namespace SYRINOR.Host
         /// <summary>The element a person means: by x:Name or shown text; exact, then any case, then a part.</summary>
         Element Find(string key, Func<Element, bool> wanted = null)
         {
+            // "CAPTION > TEXT": the element showing TEXT in the nearest holder of the one showing CAPTION.
+            var split = key.IndexOf(" > ", StringComparison.Ordinal);
+            if (split > 0)
+            {
+                var near = Find(key.Substring(0, split));
+                for (var holder = near?.Parent; holder != null && holder is not Page; holder = holder.Parent)
+                    if (Find(key.Substring(split + 3), e => (wanted == null || wanted(e)) && e != near && Ancestors(e).Contains(holder)) is Element inner)
+                        return inner;
+                return null;
+            }
             var candidates = new List<Element>();
             var current = Current(MainPage);
             var flyout = Flyout(MainPage);
@@ -561,10 +571,14 @@ namespace SYRINOR.Host
         {
             var target = Find(key, IsInput) ?? Find(key) ?? throw new InvalidOperationException($"nothing on the screen is named or shows \"{key}\"");
             // A name or caption leads to the nearest input that it holds, or that stands with it.
-            var input = IsInput(target) ? target : null;
+            // An input a finger cannot reach (input-transparent) is not typed into; a hidden date or
+            // time picker beside it is the dialog that the platform opens when the app focuses it.
+            var input = IsInput(target) && Touchable(target) ? target : null;
             for (var holder = target; input == null && holder != null && holder is not Page; holder = holder.Parent)
             {
-                var inputs = Visible(holder).Select(x => x.Element).Where(IsInput).Where(x => ((VisualElement)x).IsEnabled).ToList();
+                var shown = Visible(holder).Select(x => x.Element).ToList();
+                var inputs = shown.Where(IsInput).Where(Touchable)
+                    .Concat(shown.SelectMany(LogicalChildren).Where(x => x is DatePicker or TimePicker && !((VisualElement)x).IsVisible)).ToList();
                 input = inputs.SkipWhile(x => x != target && !Ancestors(x).Contains(target)).FirstOrDefault() ?? inputs.FirstOrDefault();
             }
             if (input == null)

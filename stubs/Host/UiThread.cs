@@ -90,7 +90,7 @@ namespace SYRINOR.Host
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             var gen = generation;
-            var wait = interval <= TimeSpan.FromSeconds(1) ? Waiting(interval) : null;
+            var wait = interval < TimeSpan.FromSeconds(1) ? Waiting(interval) : null;
             Timer timer = null;
             timer = new Timer(_ => Post(() =>
             {

@@ -164,7 +164,8 @@ namespace SYRINOR.Mobile.Helpers
                 {
                     try
                     {
-                        for (var i = 0; i < transactionViewModel.TransactionData[formColumn].Count; i++)
+                        // A grid column is rebuilt from its grid even when it held no rows yet.
+                        for (var i = 0; i < Math.Max(transactionViewModel.TransactionData[formColumn].Count, formLogic.MFGrids.ContainsKey(int.Parse(formColumn)) ? 1 : 0); i++)
                         {
                             try
                             {

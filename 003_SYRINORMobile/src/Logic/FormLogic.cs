@@ -774,7 +774,8 @@ namespace SYRINOR.Mobile.Logic
                     // the method still computes and returns the result.
                     if (!this.WaitForValidation)
                     {
-                        this.FloatingActionButton.IsVisible = true;
+                        // A valid form shows the button only while the licence is valid (NewTransactionFormPopup.Init).
+                        this.FloatingActionButton.IsVisible = Preferences.Get(StaticValues.ValidLicense, true);
                         if (this.FloatingActionButton.Opacity == 0)
                         {
                             this.FloatingActionButton.FadeTo(1);
