@@ -187,11 +187,14 @@ namespace SYRINOR.Host
             }
         }
 
-        /// <summary>A finger on the element with that text or name (or on a dialog's button, or "menu").</summary>
-        public string Tap(string text) => Act(() => Screen.Tap(text));
+        /// <summary>A finger on the element with that text or name (or on a dialog's button, or "menu"), times quick taps in a row.</summary>
+        public string Tap(string text, int times = 1) => Act(() => string.Join("\n", Enumerable.Range(0, times).Select(_ => Screen.Tap(text))));
 
         /// <summary>Text typed into the input with that name, placeholder or caption.</summary>
         public string Type(string name, string text) => Act(() => Screen.Type(name, text));
+
+        /// <summary>Pulls the list named or showing text (the first pullable list for "") down to refresh it.</summary>
+        public string Pull(string text = "") => Act(() => Screen.Pull(text));
 
         /// <summary>The hardware back button.</summary>
         public string Back() => Act(() => Screen.DismissDialog() ? "dialog dismissed" : OnBackPressed());

@@ -12,9 +12,11 @@ namespace SYRINOR.Host
         const string Help = @"Commands:
   show                 print the screen (page, menu, popups, alerts)
   tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu)
+  tap Nx TEXT          N quick taps in a row on it
   type NAME TEXT       enter TEXT into the input named NAME (or with that placeholder or caption);
                        a NAME with spaces goes in quotes: type ""Your name"" Bob
   back                 the hardware back button
+  pull [NAME]          pull a list down to refresh it (the first such list without NAME)
   wait [SECONDS]       wait until the app has settled
   file PATH            hand the next file picker or camera this file
   position LAT LNG     the device's location
@@ -54,12 +56,16 @@ namespace SYRINOR.Host
                     switch (command.ToLowerInvariant())
                     {
                         case "show": Console.Write(host.Show()); break;
-                        case "tap": Console.WriteLine(host.Tap(Unquote(rest))); break;
+                        case "tap":
+                            var times = System.Text.RegularExpressions.Regex.Match(rest, @"^(\d+)x\s+(.+)$");
+                            Console.WriteLine(times.Success ? host.Tap(Unquote(times.Groups[2].Value), int.Parse(times.Groups[1].Value)) : host.Tap(Unquote(rest)));
+                            break;
                         case "type":
                             var name = rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0 ? rest.Substring(0, rest.IndexOf('"', 1) + 1) : rest.Split(' ')[0];
                             Console.WriteLine(host.Type(Unquote(name), Unquote(rest.Substring(name.Length).Trim())));
                             break;
                         case "back": Console.WriteLine(host.Back()); break;
+                        case "pull": Console.WriteLine(host.Pull(Unquote(rest))); break;
                         case "wait":
                             var seconds = rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 20;
                             Console.WriteLine(host.Wait(TimeSpan.FromSeconds(seconds)) ? "settled" : "still busy");

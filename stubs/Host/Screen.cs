@@ -342,6 +342,8 @@ namespace SYRINOR.Host
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";
+                case Microcharts.Forms.ChartView chart:
+                    return tag + " [" + string.Join(" | ", chart.Chart?.Entries?.Select(x => Clean($"{x.Label} {x.ValueLabel}")) ?? Enumerable.Empty<string>()) + "]";
             }
             return name != null && IsUserControl(e) ? tag : null;
         }
@@ -435,6 +437,8 @@ namespace SYRINOR.Host
             if (wanted != null)
                 candidates = candidates.Where(wanted).ToList();
             key = Clean(key);
+            if (key.Length == 0)
+                return candidates.FirstOrDefault();
             IEnumerable<string> Keys(Element e) => Names(e).Concat(Texts(e)).Where(t => !string.IsNullOrEmpty(t)).Select(Clean);
             return candidates.FirstOrDefault(e => Keys(e).Any(k => k == key))
                 ?? candidates.FirstOrDefault(e => Keys(e).Any(k => string.Equals(k, key, StringComparison.OrdinalIgnoreCase)))
@@ -531,7 +535,9 @@ namespace SYRINOR.Host
             }
             var target = Find(key);
             var flyout = Flyout(MainPage);
-            if (target == null && flyout != null && Popups().Count == 0 && string.Equals(key, "menu", StringComparison.OrdinalIgnoreCase))
+            // "menu" toggles the side menu unless an element is named or shows exactly that.
+            if (flyout != null && Popups().Count == 0 && string.Equals(key, "menu", StringComparison.OrdinalIgnoreCase)
+                && Find(key, e => Names(e).Concat(Texts(e)).Any(t => string.Equals(Clean(t ?? ""), key, StringComparison.OrdinalIgnoreCase))) == null)
             {
                 flyout.IsPresented = !flyout.IsPresented;
                 return flyout.IsPresented ? "menu opened" : "menu closed";
@@ -566,6 +572,8 @@ namespace SYRINOR.Host
             {
                 var inputs = Visible(holder).Select(x => x.Element).Where(IsInput).Where(x => ((VisualElement)x).IsEnabled).ToList();
                 input = inputs.SkipWhile(x => x != target && !Ancestors(x).Contains(target)).FirstOrDefault() ?? inputs.FirstOrDefault();
+                // In a grid, the input on the caption's row stands with it.
+                if (holder is Grid grid) input = inputs.FirstOrDefault(x => RowIn(grid, x) == RowIn(grid, target)) ?? input;
             }
             if (input == null)
                 throw new InvalidOperationException($"no input at \"{key}\"");
@@ -604,6 +612,25 @@ namespace SYRINOR.Host
             if (input is Editor done)
                 done.SendCompleted();
             return $"entered into {input.GetType().Name}" + (Names(input).FirstOrDefault() is string n ? "#" + n : "");
+        }
+
+        static int RowIn(Grid grid, Element e)
+        {
+            while (e != null && e.Parent != grid)
+                e = e.Parent;
+            return e == null ? -1 : Grid.GetRow(e);
+        }
+
+        /// <summary>A finger pulls the list (or refresh view) down: it refreshes.</summary>
+        public string Pull(string key)
+        {
+            var target = Find(key, e => e is ListView { IsPullToRefreshEnabled: true } || e is RefreshView)
+                ?? throw new InvalidOperationException("no list to pull" + (key.Length > 0 ? $" at \"{key}\"" : ""));
+            if (target is ListView list)
+                list.BeginRefresh();
+            else
+                ((RefreshView)target).IsRefreshing = true;
+            return "pulled " + target.GetType().Name;
         }
 
         static bool IsOn(string value) => value.Trim().ToLowerInvariant() is "on" or "true" or "yes" or "1" or "x";

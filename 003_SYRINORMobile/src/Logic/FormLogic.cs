@@ -771,8 +771,9 @@ namespace SYRINOR.Mobile.Logic
                 if (ValidationHelper.ValidateFormObject(this.ObjectsInForm, this.ColumnParameters) && ValidationHelper.ValidateGrids(this.MFGrids))
                 {
                     // When WaitForValidation is set, the button's visibility is left alone, but
-                    // the method still computes and returns the result.
-                    if (!this.WaitForValidation)
+                    // the method still computes and returns the result. Without a valid licence
+                    // the button stays hidden (NewTransactionFormPopup.Init).
+                    if (!this.WaitForValidation && Preferences.Get(StaticValues.ValidLicense, true))
                     {
                         this.FloatingActionButton.IsVisible = true;
                         if (this.FloatingActionButton.Opacity == 0)

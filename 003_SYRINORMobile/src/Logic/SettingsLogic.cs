@@ -29,7 +29,7 @@ namespace SYRINOR.Mobile.Logic
             {
                 await FileSharingService.ShareFileAsync("ErroReport", CacheService.CacheErrors.ErrorLogs);
                 CacheService.CacheErrors.ErrorLogs = new List<LogModel>();
-                await CacheService.SaveCacheData();
+                await CacheService.SaveCacheErrors();
             }
         }
     }

@@ -61,6 +61,9 @@ namespace SYRINOR.Mobile.Services
                             if (CacheService.CacheTransactions.QueryResults.ContainsKey(queryResult.QueryRequest.QueryId))
                             {
                                 CacheService.CacheTransactions.QueryResults[queryResult.QueryRequest.QueryId].QueryData = apiWrapper.Data;
+                                // The rows are kept with the request that gave them (the charts
+                                // re-run it, e.g. for the user of a newly chosen tenant).
+                                CacheService.CacheTransactions.QueryResults[queryResult.QueryRequest.QueryId].QueryRequest = queryResult.QueryRequest;
                             }
                             else
                             {
