@@ -1,0 +1,53 @@
+using System.IO;
+using System.Linq;
+using SYRINOR.Host;
+using SYRINOR.Mobile;
+using SYRINOR.Mobile.Models;
+using SYRINOR.Mobile.Services.Interfaces;
+using SYRINOR.Tests.Host;
+using Xunit;
+
+namespace SYRINOR.Tests.Jobs
+{
+    [Collection("Host")]
+    public class SettingsTests
+    {
+        readonly HostFixture fixture;
+
+        public SettingsTests(HostFixture fixture) => this.fixture = fixture;
+
+        static string[] CheckBoxes(string screen) =>
+            screen.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("CheckBox")).ToArray();
+
+        [Fact]
+        public void SettingsSurviveARestartAndTheSharedErrorLogIsEmptied()
+        {
+            var host = fixture.SignIn("anna");
+            host.Menu("Settings");
+            Assert.Equal(new[] { "CheckBox [x]", "CheckBox [ ]", "CheckBox [x]" }, CheckBoxes(host.WaitFor("Page: SettingsPage")));
+            host.Type("Reload pages on open", "off");
+            host.Type("Auto sync", "on");
+            host.Type("Ask user when syncing", "off");
+
+            // The log is shared in developer mode (quick taps on the greeting), after a Yes.
+            host.Tap("Share errors with developer");
+            Assert.DoesNotContain("ActionSheet", host.Show());
+            host.Run(() => App.Log(new LogModel("SettingsTests", "Share()", "a logged error")));
+            host.Tap("menu");
+            host.Tap("Hello Anna", 7);
+            host.Menu("Settings");
+            host.WaitFor("Page: SettingsPage");
+            host.Tap("Share errors with developer");
+            host.WaitFor("ActionSheet: Share ErroReport");
+            host.Tap("Yes");
+            var share = host.Requests.Single(r => r.Contains("ErroReport.json"));
+            Assert.Contains("a logged error", File.ReadAllText(share.Substring("Share: ".Length).Split(' ')[0]));
+
+            host = HostApp.Start(host.DataDirectory, fixture.ServerUrl);
+            host.WaitFor("Page: LandingPage");
+            Assert.DoesNotContain(host.Run(() => App.GetService<ICacheService>().CacheErrors.ErrorLogs), l => l.Message == "a logged error");
+            host.Menu("Settings");
+            Assert.Equal(new[] { "CheckBox [ ]", "CheckBox [x]", "CheckBox [ ]" }, CheckBoxes(host.WaitFor("Page: SettingsPage")));
+        }
+    }
+}
