@@ -771,11 +771,11 @@ namespace SYRINOR.Mobile.Logic
                 if (ValidationHelper.ValidateFormObject(this.ObjectsInForm, this.ColumnParameters) && ValidationHelper.ValidateGrids(this.MFGrids))
                 {
                     // When WaitForValidation is set, the button's visibility is left alone, but
-                    // the method still computes and returns the result. Without a valid licence
-                    // the button stays hidden (NewTransactionFormPopup.Init).
-                    if (!this.WaitForValidation && Preferences.Get(StaticValues.ValidLicense, true))
+                    // the method still computes and returns the result.
+                    if (!this.WaitForValidation)
                     {
-                        this.FloatingActionButton.IsVisible = true;
+                        // A valid form shows the button only while the licence is valid (NewTransactionFormPopup.Init).
+                        this.FloatingActionButton.IsVisible = Preferences.Get(StaticValues.ValidLicense, true);
                         if (this.FloatingActionButton.Opacity == 0)
                         {
                             this.FloatingActionButton.FadeTo(1);

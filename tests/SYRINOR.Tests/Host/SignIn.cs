@@ -1,23 +1,22 @@
-// Signing in through the screen as a person does on a freshly installed app: the privacy policy, the
-// permission prompt, then Login (the sign-in stand-in signs in the user it is told to).
+// Signs a user in through the login screen of a freshly installed app, as a person does on first start.
 using Microsoft.Extensions.DependencyInjection;
 using SYRINOR.Host;
 using SYRINOR.Server;
 
 namespace SYRINOR.Tests.Host
 {
-    public static class SignInExtensions
+    public static class SignIn
     {
-        /// <summary>Starts a fresh app, signs in as user (choosing tenant when asked) and returns at Home.</summary>
-        public static HostApp SignIn(this HostFixture fixture, string user = "anna", string tenant = null)
+        public static ServerState State(this HostFixture fixture) => fixture.Server.Services.GetRequiredService<ServerState>();
+
+        /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username
+        /// (choosing tenant when asked): the Home page.</summary>
+        public static HostApp StartSignedIn(this HostFixture fixture, string username, string tenant = null)
         {
-            var state = fixture.Server.Services.GetRequiredService<ServerState>();
+            var state = fixture.State();
             string before;
             lock (state.Gate)
-            {
-                before = state.SignInUser;
-                state.SignInUser = user;
-            }
+                (before, state.SignInUser) = (state.SignInUser, username);
             try
             {
                 var host = fixture.StartApp();
@@ -25,7 +24,6 @@ namespace SYRINOR.Tests.Host
                 host.Tap("Accept and continue");
                 host.WaitFor("Popup: BatteryOptimizationPopup");
                 host.Tap("Continue");
-                host.WaitFor("Label#label \"Login\"");
                 host.Tap("Login");
                 if (tenant != null)
                 {

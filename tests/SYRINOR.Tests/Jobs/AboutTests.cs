@@ -19,7 +19,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void AboutShowsTheServersDataAndItsRefusingLicencesAndTheFormGateHolds()
         {
-            var host = fixture.SignIn("anna");
+            var host = fixture.StartSignedIn("anna");
             Assert.Null(host.Run(() => Preferences.Get("ValidLicense", (string)null)));
 
             host.Menu("About");

@@ -13,7 +13,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void AfterSignInHomeChartsTheUsersQueryRowsAndTheMenuHoldsHisMenuItems()
         {
-            var host = fixture.SignIn("anna");
+            var host = fixture.StartSignedIn("anna");
 
             var screen = host.WaitFor("ChartView#Chart2 [Approved 6 | Returned 10 | Discarded 1]");
             Assert.Contains("ChartView#Chart1 [Mon 9 | Tue 14 | Wed 2 | Thu 7 | Fri 12]", screen);
@@ -25,7 +25,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void AfterATenantChangeHomeChartsTheNewTenantsUserAndHisMenuSetting()
         {
-            var host = fixture.SignIn("ben", "Northwind Trading");
+            var host = fixture.StartSignedIn("ben", "Northwind Trading");
             host.WaitFor("ChartView#Chart2 [Approved 11 | Returned 2 | Discarded 6]");
 
             host.Menu("Switch Tenant");

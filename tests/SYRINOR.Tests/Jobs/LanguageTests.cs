@@ -15,7 +15,7 @@ namespace SYRINOR.Tests.Jobs
         {
             // Carla's culture is fr-FR: Home is translated once her translations have loaded, the
             // menu from its next load on.
-            var host = fixture.SignIn("carla");
+            var host = fixture.StartSignedIn("carla");
             host.WaitFor("Label \"Performance des actions\"");
             host.Menu("Home");
 

@@ -13,7 +13,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void EveryMenuEntryOpensItsPageOrPopupAndBackReturnsHome()
         {
-            var host = fixture.SignIn("anna");
+            var host = fixture.StartSignedIn("anna");
             var pages = new[]
             {
                 ("Profile", "Page: ProfilePage \"Profile\""),

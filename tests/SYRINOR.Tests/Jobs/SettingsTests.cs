@@ -22,7 +22,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void SettingsSurviveARestartAndTheSharedErrorLogIsEmptied()
         {
-            var host = fixture.SignIn("anna");
+            var host = fixture.StartSignedIn("anna");
             host.Menu("Settings");
             Assert.Equal(new[] { "CheckBox [x]", "CheckBox [ ]", "CheckBox [x]" }, CheckBoxes(host.WaitFor("Page: SettingsPage")));
             host.Type("Reload pages on open", "off");
@@ -35,6 +35,8 @@ namespace SYRINOR.Tests.Jobs
             host.Run(() => App.Log(new LogModel("SettingsTests", "Share()", "a logged error")));
             host.Tap("menu");
             host.Tap("Hello Anna", 7);
+            host.WaitFor("DeveloperMode: True");
+            host.Tap("DeveloperMode: True");
             host.Menu("Settings");
             host.WaitFor("Page: SettingsPage");
             host.Tap("Share errors with developer");
