@@ -191,11 +191,14 @@ namespace SYRINOR.Host
             }
         }
 
-        /// <summary>A finger on the element with that text or name (or on a dialog's button, or "menu").</summary>
-        public string Tap(string text) => Act(() => Screen.Tap(text));
+        /// <summary>A finger on the element with that text or name (or on a dialog's button, or "menu"), times quick taps in a row.</summary>
+        public string Tap(string text, int times = 1) => Act(() => string.Join("\n", Enumerable.Range(0, times).Select(_ => Screen.Tap(text))));
 
         /// <summary>Text typed into the input with that name, placeholder or caption.</summary>
         public string Type(string name, string text) => Act(() => Screen.Type(name, text));
+
+        /// <summary>Pulls the list named or showing text (the first pullable list for "") down to refresh it.</summary>
+        public string Pull(string text = "") => Act(() => Screen.Pull(text));
 
         /// <summary>The hardware back button.</summary>
         public string Back() => Act(() => Screen.DismissDialog() ? "dialog dismissed" : OnBackPressed());
@@ -212,11 +215,16 @@ namespace SYRINOR.Host
             return done;
         }
 
-        /// <summary>Hands the device a file for the next picker or camera (none queued = the person cancels).</summary>
-        public void File(string path)
+        /// <summary>Hands the device a file: a barcode scanner on the screen scans it, else the next picker or camera gets it (none queued = the person cancels).</summary>
+        public string File(string path)
         {
+            path = System.IO.Path.GetFullPath(path);
+            var scanned = Act(() => Screen.Scan(path));
+            if (scanned != null)
+                return scanned;
             lock (Essentials.Platform.FilesToPick)
-                Essentials.Platform.FilesToPick.Enqueue(System.IO.Path.GetFullPath(path));
+                Essentials.Platform.FilesToPick.Enqueue(path);
+            return "queued " + path;
         }
 
         public void Position(double latitude, double longitude) => Essentials.Platform.Position = new Essentials.Location(latitude, longitude);

@@ -11,12 +11,15 @@ namespace SYRINOR.Host
     {
         const string Help = @"Commands:
   show                 print the screen (page, menu, popups, alerts)
-  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu)
+  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu;
+                       ""CAPTION > TEXT"": the one beside CAPTION)
+  tap Nx TEXT          N quick taps in a row on it
   type NAME TEXT       enter TEXT into the input named NAME (or with that placeholder or caption);
                        a NAME with spaces goes in quotes: type ""Your name"" Bob
   back                 the hardware back button
+  pull [NAME]          pull a list down to refresh it (the first such list without NAME)
   wait [SECONDS]       wait until the app has settled
-  file PATH            hand the next file picker or camera this file
+  file PATH            hand the next file picker or camera this file (a barcode scanner on the screen scans it)
   position LAT LNG     the device's location
   network on|off       the device's network (airplane mode)
   push JSON            a push notification arrives with this data (Title, Body, PageToOpen)
@@ -54,17 +57,21 @@ namespace SYRINOR.Host
                     switch (command.ToLowerInvariant())
                     {
                         case "show": Console.Write(host.Show()); break;
-                        case "tap": Console.WriteLine(host.Tap(Unquote(rest))); break;
+                        case "tap":
+                            var times = System.Text.RegularExpressions.Regex.Match(rest, @"^(\d+)x\s+(.+)$");
+                            Console.WriteLine(times.Success ? host.Tap(Unquote(times.Groups[2].Value), int.Parse(times.Groups[1].Value)) : host.Tap(Unquote(rest)));
+                            break;
                         case "type":
                             var name = rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0 ? rest.Substring(0, rest.IndexOf('"', 1) + 1) : rest.Split(' ')[0];
                             Console.WriteLine(host.Type(Unquote(name), Unquote(rest.Substring(name.Length).Trim())));
                             break;
                         case "back": Console.WriteLine(host.Back()); break;
+                        case "pull": Console.WriteLine(host.Pull(Unquote(rest))); break;
                         case "wait":
                             var seconds = rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 20;
                             Console.WriteLine(host.Wait(TimeSpan.FromSeconds(seconds)) ? "settled" : "still busy");
                             break;
-                        case "file": host.File(rest); Console.WriteLine("queued " + Path.GetFullPath(rest)); break;
+                        case "file": Console.WriteLine(host.File(rest)); break;
                         case "position":
                             var lat = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             host.Position(lat[0], lat[1]);

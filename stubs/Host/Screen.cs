@@ -346,6 +346,8 @@ namespace SYRINOR.Host
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";
+                case Microcharts.Forms.ChartView chart:
+                    return tag + " [" + string.Join(" | ", chart.Chart?.Entries?.Select(x => Clean($"{x.Label} {x.ValueLabel}")) ?? Enumerable.Empty<string>()) + "]";
             }
             return name != null && IsUserControl(e) ? tag : null;
         }
@@ -428,6 +430,16 @@ namespace SYRINOR.Host
         /// <summary>The element a person means: by x:Name or shown text; exact, then any case, then a part.</summary>
         Element Find(string key, Func<Element, bool> wanted = null)
         {
+            // "CAPTION > TEXT": the element showing TEXT in the nearest holder of the one showing CAPTION.
+            var split = key.IndexOf(" > ", StringComparison.Ordinal);
+            if (split > 0)
+            {
+                var near = Find(key.Substring(0, split));
+                for (var holder = near?.Parent; holder != null && holder is not Page; holder = holder.Parent)
+                    if (Find(key.Substring(split + 3), e => (wanted == null || wanted(e)) && e != near && Ancestors(e).Contains(holder)) is Element inner)
+                        return inner;
+                return null;
+            }
             var candidates = new List<Element>();
             var current = Current(MainPage);
             var flyout = Flyout(MainPage);
@@ -439,10 +451,19 @@ namespace SYRINOR.Host
             if (wanted != null)
                 candidates = candidates.Where(wanted).ToList();
             key = Clean(key);
+            if (key.Length == 0)
+                return candidates.FirstOrDefault();
             IEnumerable<string> Keys(Element e) => Names(e).Concat(Texts(e)).Where(t => !string.IsNullOrEmpty(t)).Select(Clean);
             return candidates.FirstOrDefault(e => Keys(e).Any(k => k == key))
                 ?? candidates.FirstOrDefault(e => Keys(e).Any(k => string.Equals(k, key, StringComparison.OrdinalIgnoreCase)))
                 ?? candidates.FirstOrDefault(e => Keys(e).Any(k => k.IndexOf(key, StringComparison.OrdinalIgnoreCase) >= 0));
+        }
+
+        /// <summary>The camera of a barcode scanner on the screen sees the image: what it read, or null with no scanner scanning.</summary>
+        public string Scan(string path)
+        {
+            var scanner = All(Popups().LastOrDefault() ?? Current(MainPage)).OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault(s => s.IsScanning);
+            return scanner == null ? null : "scanned: " + (scanner.ScanImage(path)?.Text ?? "no barcode found");
         }
 
         // ---------------------------------------------------------------- tapping
@@ -533,10 +554,11 @@ namespace SYRINOR.Host
                 dialog.Answer(button);
                 return $"answered \"{button}\"";
             }
+            var target = Find(key);
             var flyout = Flyout(MainPage);
-            var menu = flyout != null && Popups().Count == 0 && string.Equals(key, "menu", StringComparison.OrdinalIgnoreCase);
-            var target = menu ? null : Find(key);
-            if (menu)
+            // "menu" toggles the side menu unless an element is named or shows exactly that.
+            if (flyout != null && Popups().Count == 0 && string.Equals(key, "menu", StringComparison.OrdinalIgnoreCase)
+                && Find(key, e => Names(e).Concat(Texts(e)).Any(t => string.Equals(Clean(t ?? ""), key, StringComparison.OrdinalIgnoreCase))) == null)
             {
                 flyout.IsPresented = !flyout.IsPresented;
                 return flyout.IsPresented ? "menu opened" : "menu closed";
@@ -566,11 +588,17 @@ namespace SYRINOR.Host
         {
             var target = Find(key, IsInput) ?? Find(key) ?? throw new InvalidOperationException($"nothing on the screen is named or shows \"{key}\"");
             // A name or caption leads to the nearest input that it holds, or that stands with it.
-            var input = IsInput(target) ? target : null;
+            // An input a finger cannot reach (input-transparent) is not typed into; a hidden date or
+            // time picker beside it is the dialog that the platform opens when the app focuses it.
+            var input = IsInput(target) && Touchable(target) ? target : null;
             for (var holder = target; input == null && holder != null && holder is not Page; holder = holder.Parent)
             {
-                var inputs = Visible(holder).Select(x => x.Element).Where(IsInput).Where(x => ((VisualElement)x).IsEnabled).ToList();
+                var shown = Visible(holder).Select(x => x.Element).ToList();
+                var inputs = shown.Where(IsInput).Where(Touchable)
+                    .Concat(shown.SelectMany(LogicalChildren).Where(x => x is DatePicker or TimePicker && !((VisualElement)x).IsVisible)).ToList();
                 input = inputs.SkipWhile(x => x != target && !Ancestors(x).Contains(target)).FirstOrDefault() ?? inputs.FirstOrDefault();
+                // In a grid, the input on the caption's row stands with it.
+                if (holder is Grid grid) input = inputs.FirstOrDefault(x => RowIn(grid, x) == RowIn(grid, target)) ?? input;
             }
             if (input == null)
                 throw new InvalidOperationException($"no input at \"{key}\"");
@@ -612,6 +640,25 @@ namespace SYRINOR.Host
             if (input is Editor done)
                 done.SendCompleted();
             return $"entered into {input.GetType().Name}" + (Names(input).FirstOrDefault() is string n ? "#" + n : "");
+        }
+
+        static int RowIn(Grid grid, Element e)
+        {
+            while (e != null && e.Parent != grid)
+                e = e.Parent;
+            return e == null ? -1 : Grid.GetRow(e);
+        }
+
+        /// <summary>A finger pulls the list (or refresh view) down: it refreshes.</summary>
+        public string Pull(string key)
+        {
+            var target = Find(key, e => e is ListView { IsPullToRefreshEnabled: true } || e is RefreshView)
+                ?? throw new InvalidOperationException("no list to pull" + (key.Length > 0 ? $" at \"{key}\"" : ""));
+            if (target is ListView list)
+                list.BeginRefresh();
+            else
+                ((RefreshView)target).IsRefreshing = true;
+            return "pulled " + target.GetType().Name;
         }
 
         static bool IsOn(string value) => value.Trim().ToLowerInvariant() is "on" or "true" or "yes" or "1" or "x";

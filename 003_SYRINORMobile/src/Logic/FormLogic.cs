@@ -774,7 +774,8 @@ namespace SYRINOR.Mobile.Logic
                     // the method still computes and returns the result.
                     if (!this.WaitForValidation)
                     {
-                        this.FloatingActionButton.IsVisible = true;
+                        // A valid form shows the button only while the licence is valid (NewTransactionFormPopup.Init).
+                        this.FloatingActionButton.IsVisible = Preferences.Get(StaticValues.ValidLicense, true);
                         // A fade-out still running from an earlier check is turned back too.
                         if (this.FloatingActionButton.Opacity != 1)
                         {

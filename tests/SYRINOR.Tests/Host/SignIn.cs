@@ -1,29 +1,52 @@
-// Logs a user in through the screen, as a person does on a fresh install: accepts the privacy
-// policy and the location notice, taps Login (the sign-in stand-in signs in the user named here)
-// and picks the tenant when the user has several.
-using System;
-using System.Net.Http;
+// Signs a user in through the login screen of a freshly installed app, as a person does on first start.
+using Microsoft.Extensions.DependencyInjection;
 using SYRINOR.Host;
+using SYRINOR.Server;
 
 namespace SYRINOR.Tests.Host
 {
     public static class SignIn
     {
-        /// <summary>first: what the device is given before the user logs in (a position, say).</summary>
-        public static HostApp LogIn(this HostFixture fixture, string username, string tenant = "Northwind Trading", Action<HostApp> first = null)
+        public static ServerState State(this HostFixture fixture) => fixture.Server.Services.GetRequiredService<ServerState>();
+
+        /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username
+        /// (choosing tenant when asked): the Home page. first: what the device is given before that (a position, say).</summary>
+        public static HostApp StartSignedIn(this HostFixture fixture, string username, string tenant = null, System.Action<HostApp> first = null)
         {
-            using (var client = new HttpClient())
-                client.PostAsync(fixture.ServerUrl + "/stub/sign-in-user?username=" + username, null).Result.EnsureSuccessStatusCode();
-            var host = fixture.StartApp();
-            first?.Invoke(host);
-            host.WaitFor("Popup: PrivacyPolicy");
-            host.Tap("Accept and continue");
-            host.Tap("Continue");
-            host.Tap("Login");
-            if (host.Show().Contains("Popup: ChangeTenant"))
-                host.Tap(tenant);
-            host.WaitFor("Page: LandingPage");
-            return host;
+            var state = fixture.State();
+            string before;
+            lock (state.Gate)
+                (before, state.SignInUser) = (state.SignInUser, username);
+            try
+            {
+                var host = fixture.StartApp();
+                first?.Invoke(host);
+                host.WaitFor("Popup: PrivacyPolicy");
+                host.Tap("Accept and continue");
+                host.WaitFor("Popup: BatteryOptimizationPopup");
+                host.Tap("Continue");
+                host.Tap("Login");
+                if (tenant != null)
+                {
+                    host.WaitFor("Popup: ChangeTenant");
+                    host.Tap(tenant);
+                }
+                host.WaitFor("Page: LandingPage");
+                return host;
+            }
+            finally
+            {
+                lock (state.Gate)
+                    state.SignInUser = before;
+            }
+        }
+
+        /// <summary>Opens the side menu (unless it is open) and taps the entry.</summary>
+        public static string Menu(this HostApp host, string entry)
+        {
+            if (!host.Show().Contains("(menu open"))
+                host.Tap("menu");
+            return host.Tap(entry);
         }
     }
 }

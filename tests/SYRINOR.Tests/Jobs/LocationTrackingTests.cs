@@ -25,8 +25,8 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void ATrackedUsersPositionsReachTheServerAndAnUntrackedUsersDoNot()
         {
-            fixture.LogIn("ben", first: device => device.Position(-33.9249, 18.4241));
-            fixture.LogIn("anna", first: device => device.Position(-26.2041, 28.0473));
+            fixture.StartSignedIn("ben", "Northwind Trading", first: device => device.Position(-33.9249, 18.4241));
+            fixture.StartSignedIn("anna", first: device => device.Position(-26.2041, 28.0473));
 
             var clock = Stopwatch.StartNew();
             while (!Stored().Any(l => (int)l["userId"] == 1 && (double)l["latitude"] == -26.2041) && clock.Elapsed < TimeSpan.FromSeconds(15))

@@ -32,7 +32,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void AWorkflowThatAnotherUserRoutesHereIsAnnouncedWhileMainPageIsOpen()
         {
-            var host = fixture.LogIn("ben");
+            var host = fixture.StartSignedIn("ben", "Northwind Trading");
             new OtherUser(fixture, "anna").StartLeave("Announced");
             host.WaitFor("at Manager approval routed to Ben Jones.");
         }

@@ -18,9 +18,8 @@ namespace SYRINOR.Tests.Jobs
             long[] Waiting() => finance.Get("/api/v2/Routing/GetRoutableTransactions").Select(r => (long)r["routingId"]).ToArray();
             var before = Waiting();
 
-            var host = fixture.LogIn("anna");
-            host.Tap("menu");
-            host.Tap("New - New Workflow");
+            var host = fixture.StartSignedIn("anna");
+            host.Menu("New - New Workflow");
             host.Tap("Purchase Requisition");
             host.Type("Item", "Toner");
             host.Type("Amount", "120");
@@ -35,9 +34,8 @@ namespace SYRINOR.Tests.Jobs
             host.WaitFor("Popup: Toast");
 
             var started = finance.Get("/api/v2/Routing/GetRoutableTransactions").Single(r => !before.Contains((long)r["routingId"]));
-            host = fixture.LogIn("carla");
-            host.Tap("menu");
-            host.Tap("Inbox - Workflow");
+            host = fixture.StartSignedIn("carla");
+            host.Menu("Inbox - Workflow");
             host.WaitFor((string)started["documentNumber"]);
         }
     }

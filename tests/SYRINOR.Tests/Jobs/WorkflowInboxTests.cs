@@ -20,9 +20,8 @@ namespace SYRINOR.Tests.Jobs
         {
             var routingId = new OtherUser(fixture, "anna").StartLeave("Inbox test " + Guid.NewGuid(), urgencyId: 3);
 
-            var host = fixture.LogIn("ben");
-            host.Tap("menu");
-            host.Tap("Inbox - Workflow");
+            var host = fixture.StartSignedIn("ben", "Northwind Trading");
+            host.Menu("Inbox - Workflow");
             var item = host.Run(() => ((WorkflowInboxViewModel)((NavigationPage)((MainPage)Application.Current.MainPage).Detail).CurrentPage.BindingContext)
                 .DisplayList.Single(i => i.RoutingId == routingId));
             Assert.Equal(Color.FromHex("#A02D2D"), item.UrgencyColor);
@@ -33,9 +32,8 @@ namespace SYRINOR.Tests.Jobs
             host.Tap("anna");
             Assert.DoesNotContain(item.DocumentNumber, host.WaitFor("Page: WorkflowInboxPage"));
 
-            host = fixture.LogIn("anna");
-            host.Tap("menu");
-            host.Tap("Inbox - Workflow");
+            host = fixture.StartSignedIn("anna");
+            host.Menu("Inbox - Workflow");
             host.Tap(item.DocumentNumber);
             // Sent ad hoc, it is for review: the form's fields are read-only and Reply is offered.
             Assert.Contains("Entry \"2025-07-01\" placeholder \"From\" (read-only)", host.WaitFor("Popup: NewTransactionFormPopup"));
