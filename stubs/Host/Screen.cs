@@ -602,9 +602,6 @@ namespace SYRINOR.Host
             }
             if (input == null)
                 throw new InvalidOperationException($"no input at \"{key}\"");
-            // An entry that takes no touch and shows a date stands for the picker beside it, which its tap opens.
-            if (input is VisualElement { InputTransparent: true } shown)
-                input = All(shown.Parent).FirstOrDefault(x => x is DatePicker || x is TimePicker) ?? input;
             var view = (VisualElement)input;
             Focus(view, true);
             switch (input)
