@@ -74,6 +74,8 @@ namespace SYRINOR.Host
                     Essentials.Platform.Position = null;
                     Essentials.Platform.NetworkAccessOverride = null;
                     Essentials.Platform.Init(host.DataDirectory, action => ui.Post(action), () => ui.IsCurrent);
+                    // On the phone LocalApplicationData is the app's own files folder: here the data folder.
+                    Environment.SetEnvironmentVariable("XDG_DATA_HOME", host.DataDirectory);
                     var app = create(host);
                     app.DescendantAdded += (sender, e) =>
                     {

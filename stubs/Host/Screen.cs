@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
+using SignaturePad.Forms;
+using Spillman.Xamarin.Forms.ColorPicker;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -339,6 +341,7 @@ namespace SYRINOR.Host
                 case CheckBox box: return tag + (box.IsChecked ? " [x]" : " [ ]");
                 case Switch toggle: return tag + (toggle.IsToggled ? " [on]" : " [off]");
                 case ActivityIndicator busy: return busy.IsRunning ? tag + " (busy)" : null;
+                case SignaturePadView or ColorPickerView: return tag;
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";
@@ -552,7 +555,8 @@ namespace SYRINOR.Host
 
         // ---------------------------------------------------------------- typing
 
-        static bool IsInput(Element e) => e is InputView || e is Picker || e is DatePicker || e is TimePicker || e is CheckBox || e is Switch || e is Slider || e is Stepper;
+        static bool IsInput(Element e) => e is InputView || e is Picker || e is DatePicker || e is TimePicker || e is CheckBox || e is Switch || e is Slider || e is Stepper
+            || e is SignaturePadView || e is ColorPickerView;
 
         static void Focus(VisualElement e, bool focused) =>
             ((IVisualElementController)e).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
@@ -599,6 +603,9 @@ namespace SYRINOR.Host
                 case Switch toggle: toggle.IsToggled = IsOn(value); break;
                 case Slider slider: slider.Value = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
                 case Stepper stepper: stepper.Value = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
+                // A finger writes the text on the pad: one line through a point for each letter.
+                case SignaturePadView pad: pad.AddStroke(value.Select((c, i) => new Point(10 + 12 * i, 10 + c % 20))); break;
+                case ColorPickerView colour: colour.PickColor(Color.FromHex(value)); break;
             }
             Focus(view, false);
             if (input is Editor done)

@@ -1,0 +1,37 @@
+// Signs a user in through the login screen of a freshly installed app, as a person does on first start.
+using Microsoft.Extensions.DependencyInjection;
+using SYRINOR.Host;
+using SYRINOR.Server;
+
+namespace SYRINOR.Tests.Host
+{
+    public static class SignIn
+    {
+        public static ServerState State(this HostFixture fixture) => fixture.Server.Services.GetRequiredService<ServerState>();
+
+        /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username: the Home page.</summary>
+        public static HostApp StartSignedIn(this HostFixture fixture, string username)
+        {
+            var state = fixture.State();
+            string before;
+            lock (state.Gate)
+                (before, state.SignInUser) = (state.SignInUser, username);
+            try
+            {
+                var host = fixture.StartApp();
+                host.WaitFor("Popup: PrivacyPolicy");
+                host.Tap("Accept and continue");
+                host.WaitFor("Popup: BatteryOptimizationPopup");
+                host.Tap("Continue");
+                host.Tap("Login");
+                host.WaitFor("Page: LandingPage");
+                return host;
+            }
+            finally
+            {
+                lock (state.Gate)
+                    state.SignInUser = before;
+            }
+        }
+    }
+}
