@@ -313,6 +313,8 @@ namespace SYRINOR.Host
                 case Picker picker: yield return picker.SelectedItem == null ? null : picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items.ElementAtOrDefault(picker.SelectedIndex); yield return picker.Title; break;
                 case TextCell cell: yield return cell.Text; yield return cell.Detail; break;
                 case ToolbarItem item: yield return item.Text; yield return Source(item.IconImageSource); break;
+                // A box that takes taps shows its colour (a colour swatch).
+                case BoxView box when box.GestureRecognizers.Count > 0: yield return box.Color.ToHex(); break;
             }
         }
 
@@ -342,6 +344,7 @@ namespace SYRINOR.Host
                 case Switch toggle: return tag + (toggle.IsToggled ? " [on]" : " [off]");
                 case ActivityIndicator busy: return busy.IsRunning ? tag + " (busy)" : null;
                 case SignaturePadView or ColorPickerView: return tag;
+                case BoxView box when box.GestureRecognizers.Count > 0: return tag + " " + Quote(Texts(e).First());
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";

@@ -65,7 +65,8 @@ namespace SYRINOR.Mobile.Logic
 			});
 			HubConnection.On<SignalRNotification>("user", item =>
 			{
-				UserChangeNotificationReceived(item);
+				// Reloads the user and restyles the app: UI work, so on the UI thread as "routing".
+				MainThread.BeginInvokeOnMainThread(() => UserChangeNotificationReceived(item));
 			});
 
 			// Cleared before connecting, because ConnectToSignalR is fire-and-forget and its
