@@ -125,6 +125,10 @@ namespace SYRINOR.Host
             var screen = new Rectangle(Point.Zero, FormsPlatform.ScreenSize);
             foreach (var page in shown.Where(p => !p.IsPlatformEnabled))
                 page.IsPlatformEnabled = true;
+            // Each view on a shown page has its renderer, so layouts place it and it gets its size (list rows,
+            // which a list makes anew as they scroll by, aside).
+            foreach (var view in shown.SelectMany(All).OfType<VisualElement>().Where(v => !v.IsPlatformEnabled && !Ancestors(v).Any(a => a is Cell)))
+                view.IsPlatformEnabled = true;
             foreach (var page in shown)
             {
                 if (page is FlyoutPage flyout)
@@ -576,6 +580,9 @@ namespace SYRINOR.Host
             }
             if (input == null)
                 throw new InvalidOperationException($"no input at \"{key}\"");
+            // An entry that takes no touch and shows a date stands for the picker beside it, which its tap opens.
+            if (input is VisualElement { InputTransparent: true } shown)
+                input = All(shown.Parent).FirstOrDefault(x => x is DatePicker || x is TimePicker) ?? input;
             var view = (VisualElement)input;
             Focus(view, true);
             switch (input)

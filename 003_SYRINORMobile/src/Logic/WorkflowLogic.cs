@@ -690,12 +690,12 @@ namespace SYRINOR.Mobile.Logic
                 {
                     var routingAttachmentList = ActiveRoutingViewModel.Routing.RoutingAttachmentList.ToList();
 
-                    var fileStoreIdList = FormLogic.ObjectsInForm[i].StringValue.Split(',');
+                    // No attachment (an empty StringValue) gives no entry.
+                    var fileStoreIdList = FormLogic.ObjectsInForm[i].StringValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
                     foreach (var fileStoreId in fileStoreIdList)
                     {
-                        // int.Parse throws on an empty or non-numeric entry, for example an empty
-                        // StringValue.
+                        // int.Parse throws on a non-numeric entry.
                         if (int.Parse(fileStoreId) < 0)
                         {
                             var routingAttachmentId = (routingAttachmentList.Count + 1) * -1;

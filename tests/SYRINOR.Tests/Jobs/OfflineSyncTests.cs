@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using SYRINOR.Host;
+using SYRINOR.Tests.Host;
+using Xunit;
+
+namespace SYRINOR.Tests.Jobs
+{
+    [Collection("Host")]
+    public class OfflineSyncTests
+    {
+        readonly HostFixture fixture;
+
+        public OfflineSyncTests(HostFixture fixture) => this.fixture = fixture;
+
+        static void Open(HostApp host, string item)
+        {
+            // A tap on a toast closes it (seen and tapped at once: it also closes by itself).
+            while (host.Run(() => host.Screen.Render().Contains("Popup: Toast") && host.Screen.Tap("MainLayout") != null))
+                host.Wait();
+            if (!host.Show().Contains("(menu open"))
+                host.Tap("menu");
+            host.Tap(item);
+        }
+
+        static void Until(Func<bool> done, string what)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.Elapsed > TimeSpan.FromSeconds(30))
+                    throw new TimeoutException(what);
+                Thread.Sleep(100);
+            }
+        }
+
+        [Fact]
+        public void ATransactionWithAFileAndARoutingSavedOfflineReachTheServerAfterSyncNow()
+        {
+            var content = Guid.NewGuid().ToByteArray();
+            var receipt = Path.Combine(Directory.CreateTempSubdirectory("syrinor-offline-").FullName, "receipt.pdf");
+            File.WriteAllBytes(receipt, content);
+            var description = "Offline taxi " + Guid.NewGuid().ToString("N");
+            var reason = "Offline leave " + Guid.NewGuid().ToString("N");
+            var state = fixture.State();
+            bool Stored(string text) { lock (state.Gate) return state.List("transactions").Any(t => t.ToString().Contains(text)); }
+
+            var host = fixture.StartSignedIn("anna");
+            // Opened once online, the forms are in the cache.
+            Open(host, "Expense Claim");
+            host.Tap("Cancel");
+            Open(host, "Leave Request");
+            host.Tap("Cancel");
+
+            host.Network(false);
+            Open(host, "Expense Claim");
+            host.File(receipt);
+            host.Tap("Receipt");
+            host.Tap("Browse files");
+            host.WaitFor("pdf\" placeholder \"Receipt\"");
+            host.Type("Description", description);
+            host.Type("Amount", "50");
+            host.Tap("action_Create.png");
+            host.Tap("Created");
+            Open(host, "Leave Request");
+            host.Type("Days", "2");
+            host.Type("From", "2026-12-21");
+            host.Type("Reason", reason);
+            host.Tap("action_Create.png");
+            Assert.False(Stored(description) || Stored(reason));
+
+            host.Network(true);
+            Open(host, "Settings");
+            host.Tap("Sync data now");
+            Until(() => Stored(description) && Stored(reason), "the queued requests did not reach the server");
+            Until(() => !host.Show().Contains("about_IsNotValid.png"), "the sync bar stayed");
+
+            lock (state.Gate)
+            {
+                // The file was uploaded on the way and the transaction names it by the server's id.
+                var saved = state.List("transactions").Single(t => t.ToString().Contains(description));
+                var fileId = long.Parse((string)saved["transactionData"]["1001"][0]["10010"]);
+                Assert.Equal(content, state.Files[fileId]);
+                var leave = state.List("transactions").Single(t => t.ToString().Contains(reason));
+                Assert.Contains(state.List("routings"), r => (long)r["transactionId"] == (long)leave["transactionId"]);
+            }
+        }
+    }
+}
