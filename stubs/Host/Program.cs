@@ -11,12 +11,13 @@ namespace SYRINOR.Host
     {
         const string Help = @"Commands:
   show                 print the screen (page, menu, popups, alerts)
-  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu)
+  tap TEXT             tap the element showing TEXT or named TEXT (a dialog button; 'menu' opens the side menu;
+                       ""CAPTION > TEXT"": the one beside CAPTION)
   type NAME TEXT       enter TEXT into the input named NAME (or with that placeholder or caption);
                        a NAME with spaces goes in quotes: type ""Your name"" Bob
   back                 the hardware back button
   wait [SECONDS]       wait until the app has settled
-  file PATH            hand the next file picker or camera this file
+  file PATH            hand the next file picker or camera this file (a barcode scanner on the screen scans it)
   position LAT LNG     the device's location
   network on|off       the device's network (airplane mode)
   push JSON            a push notification arrives with this data (Title, Body, PageToOpen)
@@ -64,7 +65,7 @@ namespace SYRINOR.Host
                             var seconds = rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : 20;
                             Console.WriteLine(host.Wait(TimeSpan.FromSeconds(seconds)) ? "settled" : "still busy");
                             break;
-                        case "file": host.File(rest); Console.WriteLine("queued " + Path.GetFullPath(rest)); break;
+                        case "file": Console.WriteLine(host.File(rest)); break;
                         case "position":
                             var lat = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             host.Position(lat[0], lat[1]);

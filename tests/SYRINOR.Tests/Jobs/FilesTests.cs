@@ -40,15 +40,12 @@ namespace SYRINOR.Tests.Jobs
             host.Tap("action_Create.png");
             host.Tap("Created");
 
-            var state = fixture.State();
-            long number;
-            lock (state.Gate)
-                number = (long)state.List("transactions").Single(t => t.ToString().Contains(description))["documentNumber"];
+            var saved = FormSteps.Saved(fixture, 1001, 10001, description);
 
             var other = fixture.StartSignedIn("anna");
             other.Tap("menu");
             other.Tap("Inbox - Transaction");
-            other.Tap($"EXP{number:D9}");
+            other.Tap(FormSteps.DocumentNumber(saved, "EXP"));
             other.WaitFor($"Entry \"{stored}\" placeholder \"Receipt\"");
             Assert.Equal(content, File.ReadAllBytes(Path.Combine(other.DataDirectory, stored)));
         }

@@ -46,7 +46,6 @@ namespace SYRINOR.Tests.Jobs
             var description = "Offline taxi " + Guid.NewGuid().ToString("N");
             var reason = "Offline leave " + Guid.NewGuid().ToString("N");
             var state = fixture.State();
-            bool Stored(string text) { lock (state.Gate) return state.List("transactions").Any(t => t.ToString().Contains(text)); }
 
             var host = fixture.StartSignedIn("anna");
             // Opened once online, the forms are in the cache.
@@ -70,22 +69,21 @@ namespace SYRINOR.Tests.Jobs
             host.Type("From", "2026-12-21");
             host.Type("Reason", reason);
             host.Tap("action_Create.png");
-            Assert.False(Stored(description) || Stored(reason));
+            Assert.Null(FormSteps.Saved(fixture, 1001, 10001, description) ?? FormSteps.Saved(fixture, 3001, 30005, reason));
 
             host.Network(true);
             Open(host, "Settings");
             host.Tap("Sync data now");
-            Until(() => Stored(description) && Stored(reason), "the queued requests did not reach the server");
+            Until(() => FormSteps.Saved(fixture, 1001, 10001, description) != null && FormSteps.Saved(fixture, 3001, 30005, reason) != null, "the queued requests did not reach the server");
             Until(() => !host.Show().Contains("about_IsNotValid.png"), "the sync bar stayed");
 
+            // The file was uploaded on the way and the transaction names it by the server's id.
+            var fileId = long.Parse((string)FormSteps.Saved(fixture, 1001, 10001, description)["transactionData"]["1001"][0]["10010"]);
+            var leave = (long)FormSteps.Saved(fixture, 3001, 30005, reason)["transactionId"];
             lock (state.Gate)
             {
-                // The file was uploaded on the way and the transaction names it by the server's id.
-                var saved = state.List("transactions").Single(t => t.ToString().Contains(description));
-                var fileId = long.Parse((string)saved["transactionData"]["1001"][0]["10010"]);
                 Assert.Equal(content, state.Files[fileId]);
-                var leave = state.List("transactions").Single(t => t.ToString().Contains(reason));
-                Assert.Contains(state.List("routings"), r => (long)r["transactionId"] == (long)leave["transactionId"]);
+                Assert.Contains(state.List("routings"), r => (long)r["transactionId"] == leave);
             }
         }
     }
