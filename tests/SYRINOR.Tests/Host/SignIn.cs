@@ -9,8 +9,9 @@ namespace SYRINOR.Tests.Host
     {
         public static ServerState State(this HostFixture fixture) => fixture.Server.Services.GetRequiredService<ServerState>();
 
-        /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username: the Home page.</summary>
-        public static HostApp StartSignedIn(this HostFixture fixture, string username)
+        /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username
+        /// (choosing tenant when asked): the Home page.</summary>
+        public static HostApp StartSignedIn(this HostFixture fixture, string username, string tenant = null)
         {
             var state = fixture.State();
             string before;
@@ -24,6 +25,11 @@ namespace SYRINOR.Tests.Host
                 host.WaitFor("Popup: BatteryOptimizationPopup");
                 host.Tap("Continue");
                 host.Tap("Login");
+                if (tenant != null)
+                {
+                    host.WaitFor("Popup: ChangeTenant");
+                    host.Tap(tenant);
+                }
                 host.WaitFor("Page: LandingPage");
                 return host;
             }
@@ -32,6 +38,14 @@ namespace SYRINOR.Tests.Host
                 lock (state.Gate)
                     state.SignInUser = before;
             }
+        }
+
+        /// <summary>Opens the side menu (unless it is open) and taps the entry.</summary>
+        public static string Menu(this HostApp host, string entry)
+        {
+            if (!host.Show().Contains("(menu open"))
+                host.Tap("menu");
+            return host.Tap(entry);
         }
     }
 }
