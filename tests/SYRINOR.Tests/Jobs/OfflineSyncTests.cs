@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using SYRINOR.Host;
 using SYRINOR.Tests.Host;
@@ -21,9 +20,7 @@ namespace SYRINOR.Tests.Jobs
             // A tap on a toast closes it (seen and tapped at once: it also closes by itself).
             while (host.Run(() => host.Screen.Render().Contains("Popup: Toast") && host.Screen.Tap("MainLayout") != null))
                 host.Wait();
-            if (!host.Show().Contains("(menu open"))
-                host.Tap("menu");
-            host.Tap(item);
+            host.Menu(item);
         }
 
         static void Until(Func<bool> done, string what)
@@ -64,11 +61,13 @@ namespace SYRINOR.Tests.Jobs
             host.Type("Amount", "50");
             host.Tap("action_Create.png");
             host.Tap("Created");
+            FormSteps.WaitClosed(host);
             Open(host, "Leave Request");
             host.Type("Days", "2");
             host.Type("From", "2026-12-21");
             host.Type("Reason", reason);
             host.Tap("action_Create.png");
+            FormSteps.WaitClosed(host);
             Assert.Null(FormSteps.Saved(fixture, 1001, 10001, description) ?? FormSteps.Saved(fixture, 3001, 30005, reason));
 
             host.Network(true);
