@@ -9,6 +9,8 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
+using SignaturePad.Forms;
+using Spillman.Xamarin.Forms.ColorPicker;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -123,6 +125,10 @@ namespace SYRINOR.Host
             var screen = new Rectangle(Point.Zero, FormsPlatform.ScreenSize);
             foreach (var page in shown.Where(p => !p.IsPlatformEnabled))
                 page.IsPlatformEnabled = true;
+            // Each view on a shown page has its renderer, so layouts place it and it gets its size (list rows,
+            // which a list makes anew as they scroll by, aside).
+            foreach (var view in shown.SelectMany(All).OfType<VisualElement>().Where(v => !v.IsPlatformEnabled && !Ancestors(v).Any(a => a is Cell)))
+                view.IsPlatformEnabled = true;
             foreach (var page in shown)
             {
                 if (page is FlyoutPage flyout)
@@ -311,6 +317,8 @@ namespace SYRINOR.Host
                 case Picker picker: yield return picker.SelectedItem == null ? null : picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items.ElementAtOrDefault(picker.SelectedIndex); yield return picker.Title; break;
                 case TextCell cell: yield return cell.Text; yield return cell.Detail; break;
                 case ToolbarItem item: yield return item.Text; yield return Source(item.IconImageSource); break;
+                // A box that takes taps shows its colour (a colour swatch).
+                case BoxView box when box.GestureRecognizers.Count > 0: yield return box.Color.ToHex(); break;
             }
         }
 
@@ -339,6 +347,8 @@ namespace SYRINOR.Host
                 case CheckBox box: return tag + (box.IsChecked ? " [x]" : " [ ]");
                 case Switch toggle: return tag + (toggle.IsToggled ? " [on]" : " [off]");
                 case ActivityIndicator busy: return busy.IsRunning ? tag + " (busy)" : null;
+                case SignaturePadView or ColorPickerView: return tag;
+                case BoxView box when box.GestureRecognizers.Count > 0: return tag + " " + Quote(Texts(e).First());
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";
@@ -575,7 +585,8 @@ namespace SYRINOR.Host
 
         // ---------------------------------------------------------------- typing
 
-        static bool IsInput(Element e) => e is InputView || e is Picker || e is DatePicker || e is TimePicker || e is CheckBox || e is Switch || e is Slider || e is Stepper;
+        static bool IsInput(Element e) => e is InputView || e is Picker || e is DatePicker || e is TimePicker || e is CheckBox || e is Switch || e is Slider || e is Stepper
+            || e is SignaturePadView || e is ColorPickerView;
 
         static void Focus(VisualElement e, bool focused) =>
             ((IVisualElementController)e).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
@@ -628,6 +639,9 @@ namespace SYRINOR.Host
                 case Switch toggle: toggle.IsToggled = IsOn(value); break;
                 case Slider slider: slider.Value = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
                 case Stepper stepper: stepper.Value = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture); break;
+                // A finger writes the text on the pad: one line through a point for each letter.
+                case SignaturePadView pad: pad.AddStroke(value.Select((c, i) => new Point(10 + 12 * i, 10 + c % 20))); break;
+                case ColorPickerView colour: colour.PickColor(Color.FromHex(value)); break;
             }
             Focus(view, false);
             if (input is Editor done)
