@@ -65,7 +65,7 @@ namespace SYRINOR.Mobile.Logic
 			});
 			HubConnection.On<SignalRNotification>("user", item =>
 			{
-				// The hub calls back off the UI thread; the user's reload rebuilds pages.
+				// Reloads the user and restyles the app: UI work, so on the UI thread as "routing".
 				MainThread.BeginInvokeOnMainThread(() => UserChangeNotificationReceived(item));
 			});
 
