@@ -776,7 +776,8 @@ namespace SYRINOR.Mobile.Logic
                     {
                         // A valid form shows the button only while the licence is valid (NewTransactionFormPopup.Init).
                         this.FloatingActionButton.IsVisible = Preferences.Get(StaticValues.ValidLicense, true);
-                        if (this.FloatingActionButton.Opacity == 0)
+                        // A fade-out still running from an earlier check is turned back too.
+                        if (this.FloatingActionButton.Opacity != 1)
                         {
                             this.FloatingActionButton.FadeTo(1);
                         }

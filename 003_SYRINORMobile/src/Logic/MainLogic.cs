@@ -73,6 +73,7 @@ namespace SYRINOR.Mobile.Logic
 			// failures are only logged.
 			IsInitializing = false;
 			ConnectToSignalR();
+			LocationTrackingLogic.StartMobileLocationTracking();
 		}
 
 		public async Task OnSignalRMessageReceived(SignalRNotification item)

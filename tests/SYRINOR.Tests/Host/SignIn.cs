@@ -10,8 +10,8 @@ namespace SYRINOR.Tests.Host
         public static ServerState State(this HostFixture fixture) => fixture.Server.Services.GetRequiredService<ServerState>();
 
         /// <summary>A fresh app, the privacy policy and the permission popup accepted, signed in as username
-        /// (choosing tenant when asked): the Home page.</summary>
-        public static HostApp StartSignedIn(this HostFixture fixture, string username, string tenant = null)
+        /// (choosing tenant when asked): the Home page. first: what the device is given before that (a position, say).</summary>
+        public static HostApp StartSignedIn(this HostFixture fixture, string username, string tenant = null, System.Action<HostApp> first = null)
         {
             var state = fixture.State();
             string before;
@@ -20,6 +20,7 @@ namespace SYRINOR.Tests.Host
             try
             {
                 var host = fixture.StartApp();
+                first?.Invoke(host);
                 host.WaitFor("Popup: PrivacyPolicy");
                 host.Tap("Accept and continue");
                 host.WaitFor("Popup: BatteryOptimizationPopup");
