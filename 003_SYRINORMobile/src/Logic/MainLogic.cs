@@ -41,7 +41,7 @@ namespace SYRINOR.Mobile.Logic
 		public MenuViewModel MenuViewModel { get; set; }
 
 		bool SignalRConnected { get; set; }
-		HubConnection HubConnection { get; set; }
+		static HubConnection HubConnection { get; set; }
 		Page CurrentPage { get; set; }
 		bool IsUpdatingUser { get; set; } = false;
 
@@ -49,6 +49,8 @@ namespace SYRINOR.Mobile.Logic
 		{
 			var storageToken = await SecureStorage.GetAsync(StaticValues.AccessToken);
 			string token = storageToken;
+			// A rebuilt MainPage replaces the connection of the one before, so each message is shown once.
+			_ = HubConnection?.DisposeAsync();
 			HubConnection = new HubConnectionBuilder()
 				.WithUrl(Preferences.Get("ApiUri", StaticValues.ApiUri) + @"/api/Notification", options =>
 				{
