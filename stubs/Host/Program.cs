@@ -1,5 +1,5 @@
-// The host's console: starts the app as the Android host does (see HostApp.OnCreate) and shows its
-// screen as text; a person types commands at the prompt (README: "The app on the console").
+// Stands in for the start of the Android host's MainActivity: starts the app as MainActivity.OnCreate does
+// (see HostApp.OnCreate) and shows its screen as text; a person types commands at the prompt (stubs/Host/README.md: "Commands").
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the Plugin.FirebasePushNotification package (not served here): no push service reaches this machine, so the host hands notifications in through the Raise methods.
+// Stand-in for the Plugin.FirebasePushNotification package (not served here): no push service reaches this machine, so the host hands notifications in through RaiseNotificationReceived.
 using System;
 using System.Collections.Generic;
 
@@ -11,48 +11,17 @@ namespace Plugin.FirebasePushNotification
 
     public class FirebasePushNotification
     {
-        readonly List<IDictionary<string, object>> shown = new List<IDictionary<string, object>>();
-
         public event EventHandler<FirebasePushNotificationTokenEventArgs> OnTokenRefresh;
         public event EventHandler<FirebasePushNotificationDataEventArgs> OnNotificationReceived;
         public event EventHandler<FirebasePushNotificationResponseEventArgs> OnNotificationOpened;
         public event EventHandler<FirebasePushNotificationResponseEventArgs> OnNotificationAction;
 
-        // The notifications shown in the tray and not yet cleared.
-        public IReadOnlyList<IDictionary<string, object>> Notifications
-        {
-            get
-            {
-                lock (shown)
-                    return shown.ToArray();
-            }
-        }
-
+        // No tray here: nothing stays shown to clear.
         public void ClearAllNotifications()
         {
-            lock (shown)
-                shown.Clear();
         }
 
-        public void RaiseTokenRefresh(string token) => OnTokenRefresh?.Invoke(this, new FirebasePushNotificationTokenEventArgs(token));
-
-        public void RaiseNotificationReceived(IDictionary<string, object> data)
-        {
-            lock (shown)
-                shown.Add(data);
-            OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
-        }
-
-        // A tap on a shown notification.
-        public void RaiseNotificationOpened(IDictionary<string, object> data)
-        {
-            lock (shown)
-                shown.Remove(data);
-            OnNotificationOpened?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data));
-        }
-
-        // A tap on one of a notification's action buttons.
-        public void RaiseNotificationAction(IDictionary<string, object> data) => OnNotificationAction?.Invoke(this, new FirebasePushNotificationResponseEventArgs(data));
+        public void RaiseNotificationReceived(IDictionary<string, object> data) => OnNotificationReceived?.Invoke(this, new FirebasePushNotificationDataEventArgs(data));
     }
 
     public class FirebasePushNotificationTokenEventArgs : EventArgs

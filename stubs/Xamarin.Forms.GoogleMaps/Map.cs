@@ -1,4 +1,4 @@
-// Stand-in for the Xamarin.Forms.GoogleMaps package (not served here): a map view that keeps its pins and region and draws nothing.
+// Stand-in for the Xamarin.Forms.GoogleMaps package (not served here): a map view that keeps its pins and draws nothing; no long press reaches it on this screen.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -67,14 +67,10 @@ namespace Xamarin.Forms.GoogleMaps
 
         public UiSettings UiSettings { get; } = new UiSettings();
 
-        // The region last moved to.
-        public MapSpan VisibleRegion { get; private set; }
-
         public event EventHandler<MapLongClickedEventArgs> MapLongClicked;
 
-        public void MoveToRegion(MapSpan mapSpan, bool animate = true) => VisibleRegion = mapSpan;
-
-        // What a long press on the map at that point does: the host calls it.
-        public void SendMapLongClicked(Position point) => MapLongClicked?.Invoke(this, new MapLongClickedEventArgs(point));
+        public void MoveToRegion(MapSpan mapSpan, bool animate = true)
+        {
+        }
     }
 }

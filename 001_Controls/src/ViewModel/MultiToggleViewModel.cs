@@ -258,12 +258,9 @@ namespace Controls.ViewModel
             {
                 this.StringValue = this.Value;
             }
-            // A value that selects no option (a typed comment) reaches the field as it is.
-            if (this.ItemSource?.Find(x => x.Description == this.Value) == null && !int.TryParse(this.Value, out _))
-            {
-                base.DisplayValue();
-            }
         }
+        // For CommentsViewModel, whose typed comment selects no option: the field gets Value as it is.
+        protected void DisplayUnmatchedValue() => base.DisplayValue();
         /// <summary>
         /// Leaving read-only restores only items that still carry the disabled border colour, so
         /// other colours are left as they are.

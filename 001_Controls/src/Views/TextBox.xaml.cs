@@ -48,6 +48,7 @@ namespace Controls.Views
         {
             Unfocused(this);
             TextBoxViewModel.IsEditing = false;
+            // Not Long: TextBoxViewModel formats only Int and Double, so a Long field's text would be wiped here.
             if (TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Integer || TextBoxViewModel.DataType == (int)Controls.Enums.DataType.Decimal)
             {
                 // Numeric types only: the separators removed on focus are restored from the

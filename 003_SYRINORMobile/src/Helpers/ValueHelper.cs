@@ -169,8 +169,8 @@ namespace SYRINOR.Mobile.Helpers
                         {
                             try
                             {
-                                // formColumn keys must be numeric. A non-numeric key throws and is
-                                // logged, and that row is skipped.
+                                // formColumn keys must be numeric. A non-numeric key throws in the loop
+                                // condition above and is logged, and the whole column is skipped.
                                 if (formLogic.MFGrids.ContainsKey(int.Parse(formColumn)))
                                 {
                                     var validations = new List<Dictionary<string, object>>();

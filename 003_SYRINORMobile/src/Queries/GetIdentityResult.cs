@@ -90,11 +90,11 @@ namespace SYRINOR.Mobile.Queries
                 return CSharpFunctionalExtensions.Result.Failure<IdentityResult>(result.Error);
             }
 
-            public async void Login()
+            public async void Login(TaskCompletionSource<IdentityResult> source = null)
             {
                 // The source of the call that started this action: a later call replaces the
                 // shared one, and must not take this call's result.
-                var taskCompletionSource = this.taskCompletionSource;
+                var taskCompletionSource = source ?? this.taskCompletionSource;
                 var browser = DependencyService.Get<IBrowser>();
 
                 var options = new OidcClientOptions
@@ -196,7 +196,7 @@ namespace SYRINOR.Mobile.Queries
                     // which completes the same source.
                     if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                     {
-                        Login();
+                        Login(taskCompletionSource);
                     }
                     else
                     {

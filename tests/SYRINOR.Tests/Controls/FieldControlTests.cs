@@ -15,7 +15,7 @@ namespace SYRINOR.Tests.Controls
     public class FieldControlTests : ControlsTestBase
     {
         [Fact]
-        public void Date_selector_keeps_date_and_value_in_step()
+        public void DateSelectorKeepsDateAndValueInStep()
         {
             var date = new DateSelectorViewModel();
             Assert.Null(date.Value);
@@ -32,7 +32,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Drop_down_tap_hands_the_control_on_once_until_loading_ends()
+        public void DropDownTapHandsTheControlOnOnceUntilLoadingEnds()
         {
             var dropDown = new DropDown();
             var clicked = new List<DropDown>();
@@ -50,7 +50,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void File_upload_takes_the_stored_files_of_its_value_and_reports_the_missing_ones()
+        public void FileUploadTakesTheStoredFilesOfItsValueAndReportsTheMissingOnes()
         {
             string home = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
             string store = Path.Combine(Path.GetTempPath(), "controls-store-" + Guid.NewGuid().ToString("N"));
@@ -81,7 +81,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Location_viewer_writes_and_reads_coordinates()
+        public void LocationViewerWritesAndReadsCoordinates()
         {
             var location = new LocationViewerViewModel();
             location.LocationModel = new LocationModel { Position = new Position(51.5, -0.25), Address = "London" };
@@ -96,7 +96,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Link_opens_its_value_in_the_browser()
+        public void LinkOpensItsValueInTheBrowser()
         {
             var link = new LinkViewModel { Value = "https://example.org/help" };
             link.LinkClickedCommand.Execute(null);
@@ -104,7 +104,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Card_viewer_search_narrows_the_cards()
+        public void CardViewerSearchNarrowsTheCards()
         {
             var cards = new CardViewerViewModel { ItemSource = new List<object> { new LocationModel { Address = "Main Street" }, new LocationModel { Address = "Harbour" } } };
             cards.SearchString = "harb";

@@ -22,7 +22,7 @@ namespace SYRINOR.Tests.Controls
         static void Tap(MultiToggleViewOption option) => option.SelectedCommand.Execute(option.CommandParameter);
 
         [Fact]
-        public void Choosing_an_option_writes_its_description_and_highlights_only_it()
+        public void ChoosingAnOptionWritesItsDescriptionAndHighlightsOnlyIt()
         {
             var toggle = Toggle("Low", "High");
             Tap(toggle.ItemSource[0]);
@@ -36,7 +36,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void A_value_selects_by_description_or_by_one_based_position()
+        public void AValueSelectsByDescriptionOrByOneBasedPosition()
         {
             var toggle = Toggle("Low", "Medium", "High");
             toggle.Value = "3";
@@ -47,7 +47,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void A_read_only_toggle_ignores_choices()
+        public void AReadOnlyToggleIgnoresChoices()
         {
             var toggle = Toggle("Low", "High");
             toggle.IsReadOnly = true;
@@ -57,7 +57,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Columns_and_height_follow_the_option_count()
+        public void ColumnsAndHeightFollowTheOptionCount()
         {
             Assert.Equal(1, Toggle("A").ColumnSpan);
             Assert.Equal(2, Toggle("A", "B").ColumnSpan);

@@ -14,7 +14,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Groups_thousands_but_not_after_the_minus_sign()
+        public void GroupsThousandsButNotAfterTheMinusSign()
         {
             Assert.Equal("1,234,567", Parse("1234567", DataType.Integer).DisplayValue);
             Assert.Equal("-1,234", Parse("-1234", DataType.Integer).DisplayValue);
@@ -22,7 +22,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Decimals_are_rounded_and_padded_to_the_decimal_count_only_for_decimal()
+        public void DecimalsAreRoundedAndPaddedToTheDecimalCountOnlyForDecimal()
         {
             var price = Parse("1234.567", DataType.Decimal);
             Assert.Equal("1,234.57", price.DisplayValue);
@@ -38,14 +38,14 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Parsing_drops_grouping_and_reads_a_trailing_separator_as_the_decimal_mark()
+        public void ParsingDropsGroupingAndReadsATrailingSeparatorAsTheDecimalMark()
         {
             Assert.Equal("1234.5", Parse("1,234.5", DataType.Decimal).ActualValue);
             Assert.Equal("12.00", Parse("12,", DataType.Decimal).DisplayValue);
         }
 
         [Fact]
-        public void Partial_input_is_kept_while_typing()
+        public void PartialInputIsKeptWhileTyping()
         {
             Assert.Equal(string.Empty, Parse("0", DataType.Integer).DisplayValue);
             Assert.Equal("0.", Parse(".", DataType.Decimal).DisplayValue);
@@ -55,7 +55,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Other_characters_are_rejected_and_leave_the_last_number()
+        public void OtherCharactersAreRejectedAndLeaveTheLastNumber()
         {
             var number = Parse("42", DataType.Integer);
             number.Seperate("4x", (int)DataType.Integer);

@@ -11,7 +11,7 @@ namespace SYRINOR.Tests.Controls
     public class NumericFieldTests : ControlsTestBase
     {
         [Fact]
-        public void Text_box_formats_int_and_double_but_keeps_other_types_as_typed()
+        public void TextBoxFormatsIntAndDoubleButKeepsOtherTypesAsTyped()
         {
             var integer = new TextBoxViewModel { DataType = (int)SpinType.Int, StringValue = "1234" };
             Assert.Equal("1,234", integer.StringValue);
@@ -26,7 +26,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Text_box_keeps_the_typed_number_while_editing_and_rejects_letters()
+        public void TextBoxKeepsTheTypedNumberWhileEditingAndRejectsLetters()
         {
             var box = new TextBoxViewModel { DataType = (int)SpinType.Double, IsEditing = true, StringValue = "1234.5" };
             Assert.Equal("1234.5", box.StringValue);
@@ -49,7 +49,7 @@ namespace SYRINOR.Tests.Controls
             new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
 
         [Fact]
-        public void Text_box_entry_shows_grouping_only_outside_editing_and_keeps_long_numbers_exact()
+        public void TextBoxEntryShowsGroupingOnlyOutsideEditingAndKeepsLongNumbersExact()
         {
             var integer = new TextBox { DataType = (int)SpinType.Int };
             FocusAndLeave(integer, "1234567");
@@ -62,7 +62,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Text_box_checks_numbers_by_value_and_text_by_length()
+        public void TextBoxChecksNumbersByValueAndTextByLength()
         {
             var integer = new TextBoxViewModel { DataType = (int)SpinType.Int, MaxValue = 100, IsRequired = true };
             Assert.False(integer.IsValid);
@@ -81,7 +81,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Spin_edit_steps_by_one_or_by_the_smallest_decimal()
+        public void SpinEditStepsByOneOrByTheSmallestDecimal()
         {
             var integer = new SpinEditViewModel { DataType = (int)SpinType.Int, Value = "5" };
             integer.ChangeValueCommand.Execute("add");
@@ -101,7 +101,7 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
-        public void Spin_edit_requires_a_number_within_its_range()
+        public void SpinEditRequiresANumberWithinItsRange()
         {
             var spin = new SpinEditViewModel { DataType = (int)SpinType.Int, MinValue = 1, MaxValue = 10, IsRequired = true };
             spin.StringValue = "-";

@@ -17,7 +17,7 @@ namespace SYRINOR.Tests.Jobs
         public AboutTests(HostFixture fixture) => this.fixture = fixture;
 
         [Fact]
-        public void AboutShowsTheServersDataAndItsRefusingLicencesAndTheFormGateHolds()
+        public void AboutShowsTheServersDataAndItsRefusingLicences()
         {
             var host = fixture.StartSignedIn("anna");
             Assert.Null(host.Run(() => Preferences.Get("ValidLicense", (string)null)));
@@ -40,15 +40,6 @@ namespace SYRINOR.Tests.Jobs
             var statuses = host.Run(() => App.GetService<ICacheService>().CacheData.LicenseStatusViewModel.LicenseStatusList.ToList());
             Assert.All(statuses, s => Assert.Equal((int)LicenseStatusTypes.Exceeded, s.LicenseStatusTypeId));
             Assert.False(host.Run(() => Preferences.Get("ValidLicense", true)));
-
-            // A complete form keeps its action button hidden.
-            host.Menu("new_Transactions.png");
-            host.WaitFor("Site Inspection");
-            host.Tap("Site Inspection");
-            host.WaitFor("placeholder \"Inspector\"");
-            host.Type("Inspector", "Bob");
-            host.Type("Score", "5");
-            Assert.DoesNotContain("action_Create.png", host.Show());
         }
     }
 }

@@ -30,11 +30,7 @@ namespace SYRINOR.Tests.Jobs
         [Fact]
         public void MoreThanFiveQuickTapsOnTheLoginPageTurnDeveloperModeOnWithItsUrlPresetsAndOffAgain()
         {
-            var host = fixture.StartApp();
-            host.WaitFor("Popup: PrivacyPolicy");
-            host.Tap("Accept and continue");
-            host.WaitFor("Popup: BatteryOptimizationPopup");
-            host.Tap("Continue");
+            var host = fixture.StartApp().AcceptFirstStart();
 
             Assert.False(TapTheBackground(host, 5));
 

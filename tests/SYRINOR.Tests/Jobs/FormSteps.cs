@@ -1,9 +1,6 @@
 // Steps the form job tests share: open a form from New - New Transaction, wait until the form's popups
 // have closed after an action, and find a transaction the test saved in the server's state.
-using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using SYRINOR.Host;
 using SYRINOR.Tests.Host;
@@ -23,16 +20,7 @@ namespace SYRINOR.Tests.Jobs
         }
 
         /// <summary>Waits until no popup is left (the form closes a few seconds after a save).</summary>
-        public static void WaitClosed(HostApp host)
-        {
-            var clock = Stopwatch.StartNew();
-            while (host.Show().Contains("Popup:"))
-            {
-                if (clock.Elapsed > TimeSpan.FromSeconds(20))
-                    throw new TimeoutException("the popups stayed open:\n" + host.Show());
-                Thread.Sleep(100);
-            }
-        }
+        public static void WaitClosed(HostApp host) => Poll.Until(() => !host.Show().Contains("Popup:"), "the popups stayed open");
 
         /// <summary>The stored transaction whose first row of the column holds value in the field, or null.</summary>
         public static JObject Saved(HostFixture fixture, int columnId, int fieldId, string value)

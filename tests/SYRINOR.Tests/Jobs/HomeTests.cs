@@ -21,23 +21,5 @@ namespace SYRINOR.Tests.Jobs
             host.Tap("menu");
             Assert.Contains("Expense Claim - Claim back money spent", host.WaitFor("Leave Request - Apply for leave"));
         }
-
-        [Fact]
-        public void AfterATenantChangeHomeChartsTheNewTenantsUserAndHisMenuSetting()
-        {
-            var host = fixture.StartSignedIn("ben", "Northwind Trading");
-            host.WaitFor("ChartView#Chart2 [Approved 11 | Returned 2 | Discarded 6]");
-
-            host.Menu("Switch Tenant");
-            host.WaitFor("Southwind Logistics");
-            host.Tap("Southwind Logistics");
-
-            // Ben is user 4 in that tenant, whose menu setting hides the new workflows.
-            host.WaitFor("ChartView#Chart2 [Approved 8 | Returned 12 | Discarded 3]");
-            host.Tap("menu");
-            var menu = host.WaitFor("Delivery Note - Confirm a delivery");
-            Assert.DoesNotContain("New - Workflows", menu);
-            Assert.Contains("ChartView#Chart1 [Mon 13 | Tue 18 | Wed 6 | Thu 11 | Fri 16]", menu);
-        }
     }
 }

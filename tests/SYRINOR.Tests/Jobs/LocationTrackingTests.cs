@@ -1,8 +1,4 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Net.Http;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using SYRINOR.Tests.Host;
 using Xunit;
@@ -16,10 +12,11 @@ namespace SYRINOR.Tests.Jobs
 
         public LocationTrackingTests(HostFixture fixture) => this.fixture = fixture;
 
-        JArray Stored()
+        JObject[] Stored()
         {
-            using (var client = new HttpClient())
-                return (JArray)JObject.Parse(client.GetStringAsync(fixture.ServerUrl + "/stub/data").Result)["userLocations"];
+            var state = fixture.State();
+            lock (state.Gate)
+                return state.List("userLocations").ToArray();
         }
 
         [Fact]
@@ -28,9 +25,7 @@ namespace SYRINOR.Tests.Jobs
             fixture.StartSignedIn("ben", "Northwind Trading", first: device => device.Position(-33.9249, 18.4241));
             fixture.StartSignedIn("anna", first: device => device.Position(-26.2041, 28.0473));
 
-            var clock = Stopwatch.StartNew();
-            while (!Stored().Any(l => (int)l["userId"] == 1 && (double)l["latitude"] == -26.2041) && clock.Elapsed < TimeSpan.FromSeconds(15))
-                Thread.Sleep(200);
+            Poll.Until(() => Stored().Any(l => (int)l["userId"] == 1 && (double)l["latitude"] == -26.2041), "anna's position did not reach the server");
             var stored = Stored();
             Assert.Contains(stored, l => (int)l["userId"] == 1 && (double)l["latitude"] == -26.2041 && (double)l["longitude"] == 28.0473);
             Assert.DoesNotContain(stored, l => (double)l["latitude"] == -33.9249);

@@ -30,15 +30,7 @@ namespace SYRINOR.Tests.Jobs
         }
 
         /// <summary>Starts the app as installed, with no server URLs verified yet, and passes the privacy policy and the permissions.</summary>
-        HostApp FirstStart(string dataFolder)
-        {
-            var host = HostApp.Start(Directory.CreateDirectory(dataFolder).FullName);
-            host.WaitFor("Popup: PrivacyPolicy");
-            host.Tap("Accept and continue");
-            host.WaitFor("Popup: BatteryOptimizationPopup");
-            host.Tap("Continue");
-            return host;
-        }
+        HostApp FirstStart(string dataFolder) => HostApp.Start(Directory.CreateDirectory(dataFolder).FullName).AcceptFirstStart();
 
         [Fact]
         public void AFirstStartRefusesAnAddressWithoutHttpTakesTheScannedUrlsAndSignsInToTheLandingPage()

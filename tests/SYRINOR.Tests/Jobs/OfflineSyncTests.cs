@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using SYRINOR.Host;
 using SYRINOR.Tests.Host;
 using Xunit;
@@ -21,17 +19,6 @@ namespace SYRINOR.Tests.Jobs
             while (host.Run(() => host.Screen.Render().Contains("Popup: Toast") && host.Screen.Tap("MainLayout") != null))
                 host.Wait();
             host.Menu(item);
-        }
-
-        static void Until(Func<bool> done, string what)
-        {
-            var clock = Stopwatch.StartNew();
-            while (!done())
-            {
-                if (clock.Elapsed > TimeSpan.FromSeconds(30))
-                    throw new TimeoutException(what);
-                Thread.Sleep(100);
-            }
         }
 
         [Fact]
@@ -73,8 +60,8 @@ namespace SYRINOR.Tests.Jobs
             host.Network(true);
             Open(host, "Settings");
             host.Tap("Sync data now");
-            Until(() => FormSteps.Saved(fixture, 1001, 10001, description) != null && FormSteps.Saved(fixture, 3001, 30005, reason) != null, "the queued requests did not reach the server");
-            Until(() => !host.Show().Contains("about_IsNotValid.png"), "the sync bar stayed");
+            Poll.Until(() => FormSteps.Saved(fixture, 1001, 10001, description) != null && FormSteps.Saved(fixture, 3001, 30005, reason) != null, "the queued requests did not reach the server");
+            Poll.Until(() => !host.Show().Contains("about_IsNotValid.png"), "the sync bar stayed");
 
             // The file was uploaded on the way and the transaction names it by the server's id.
             var fileId = long.Parse((string)FormSteps.Saved(fixture, 1001, 10001, description)["transactionData"]["1001"][0]["10010"]);

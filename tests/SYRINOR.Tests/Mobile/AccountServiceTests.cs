@@ -13,12 +13,21 @@ using Xunit;
 
 namespace SYRINOR.Tests.Mobile
 {
-    public class AccountServiceTests
+    public sealed class AccountServiceTests : IDisposable
     {
         // App builds its service provider in its constructor; this hands one in without a screen.
         private class AppServices : App
         {
-            public static void Use(IServiceProvider provider) => ServiceProvider = provider;
+            public static IServiceProvider Provider { get => ServiceProvider; set => ServiceProvider = value; }
+        }
+
+        readonly IServiceProvider before = AppServices.Provider;
+        readonly string folder = Directory.CreateTempSubdirectory().FullName;
+
+        public void Dispose()
+        {
+            AppServices.Provider = before;
+            Directory.Delete(folder, true);
         }
 
         private class AccountAnswer : IQueryHandler<GetAccountResult, string>
@@ -36,13 +45,13 @@ namespace SYRINOR.Tests.Mobile
         [Fact]
         public async Task ChangeTenantCachesTheAnsweredUserAndTenantsOnly()
         {
-            Xamarin.Essentials.Platform.Init(Directory.CreateTempSubdirectory().FullName, a => a(), () => true);
+            Xamarin.Essentials.Platform.Init(folder, a => a(), () => true);
             Akavache.Registrations.Start("flow");
             var answer = new AccountAnswer();
             var services = new ServiceCollection();
             services.AddSingleton<ICacheService, CacheService>();
             services.AddSingleton<IQueryHandler<GetAccountResult, string>>(answer);
-            AppServices.Use(services.BuildServiceProvider());
+            AppServices.Provider = services.BuildServiceProvider();
             var cache = App.GetService<ICacheService>();
             await cache.GetCacheDataAsync();
             var account = new AccountService();
