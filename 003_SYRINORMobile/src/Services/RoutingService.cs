@@ -149,9 +149,7 @@ namespace SYRINOR.Mobile.Services
         {
             try
             {
-                // A copy of the request, made by a JSON round trip, is sent.
-                var executeRequest = JsonConvert.DeserializeObject<SYRINOR.Core.DTO.RoutingSaveRequest<SYRINOR.Core.ViewModels.TransactionViewModel>>(JsonConvert.SerializeObject(routingSaveRequest));
-                var result = await GetWorkflowResult.Handle(new GetWorkflowResult(executeRequest));
+                var result = await GetWorkflowResult.Handle(new GetWorkflowResult(routingSaveRequest));
                 if (result.IsSuccess)
                 {
                     var wrapper = JsonConvert.DeserializeObject<ApiWrapper<int>>(result.Value);

@@ -135,10 +135,7 @@ namespace SYRINOR.Mobile.Services
 			try
 			{
 				var isInbox = transactionSaveRequest.TransactionId > 0;
-				// A copy of the request, made by a JSON round trip, is sent.
-				var request = JsonConvert.DeserializeObject<Core.DTO.TransactionSaveRequest>(JsonConvert.SerializeObject(transactionSaveRequest));
-
-				var result = await GetTransactionResult.Handle(new GetTransactionResult(request, isInbox));
+				var result = await GetTransactionResult.Handle(new GetTransactionResult(transactionSaveRequest, isInbox));
 				if (result.IsSuccess)
 				{
 					var apiWrapper = JsonConvert.DeserializeObject<ApiWrapper<int>>(result.Value);
