@@ -27,7 +27,7 @@ namespace SYRINOR.Mobile.Logic
             // when there was something to share.
             if (CacheService.CacheErrors.ErrorLogs.Count > 0)
             {
-                await FileSharingService.ShareFileAsync("ErroReport", CacheService.CacheErrors.ErrorLogs);
+                await FileSharingService.ShareFileAsync("ErrorReport", CacheService.CacheErrors.ErrorLogs);
                 CacheService.CacheErrors.ErrorLogs = new List<LogModel>();
                 await CacheService.SaveCacheErrors();
             }

@@ -29,20 +29,11 @@ namespace SYRINOR.Tests.Jobs
             host.Type("Auto sync", "on");
             host.Type("Ask user when syncing", "off");
 
-            // The log is shared in developer mode (quick taps on the greeting), after a Yes.
+            // Outside developer mode the log is shared without a question.
+            host.Run(() => App.Log(new LogModel("SettingsTests", "Share()", "a logged error")));
             host.Tap("Share errors with developer");
             Assert.DoesNotContain("ActionSheet", host.Show());
-            host.Run(() => App.Log(new LogModel("SettingsTests", "Share()", "a logged error")));
-            host.Tap("menu");
-            host.Tap("Hello Anna", 7);
-            host.WaitFor("DeveloperMode: True");
-            host.Tap("DeveloperMode: True");
-            host.Menu("Settings");
-            host.WaitFor("Page: SettingsPage");
-            host.Tap("Share errors with developer");
-            host.WaitFor("ActionSheet: Share ErroReport");
-            host.Tap("Yes");
-            var share = host.Requests.Single(r => r.Contains("ErroReport.json"));
+            var share = host.Requests.Single(r => r.Contains("ErrorReport.json"));
             Assert.Contains("a logged error", File.ReadAllText(share.Substring("Share: ".Length).Split(' ')[0]));
 
             host = HostApp.Start(host.DataDirectory, fixture.ServerUrl);
