@@ -229,6 +229,9 @@ namespace SYRINOR.Host
             return "queued " + path;
         }
 
+        /// <summary>A finger held on the map on the screen at that position.</summary>
+        public string LongPress(double latitude, double longitude) => Act(() => Screen.LongPress(latitude, longitude));
+
         public void Position(double latitude, double longitude) => Essentials.Platform.Position = new Essentials.Location(latitude, longitude);
 
         public void Network(bool on) => Essentials.Platform.NetworkAccessOverride = on ? Essentials.NetworkAccess.Internet : Essentials.NetworkAccess.None;

@@ -21,6 +21,7 @@ namespace SYRINOR.Host
   wait [SECONDS]       wait until the app has settled
   file PATH            hand the next file picker or camera this file (a barcode scanner on the screen scans it)
   position LAT LNG     the device's location
+  longpress LAT LNG    a finger held on the map on the screen at that position
   network on|off       the device's network (airplane mode)
   push JSON            a push notification arrives with this data (Title, Body, PageToOpen)
   help, quit";
@@ -76,6 +77,10 @@ namespace SYRINOR.Host
                             var lat = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                             host.Position(lat[0], lat[1]);
                             Console.WriteLine("position set");
+                            break;
+                        case "longpress":
+                            var at = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                            Console.WriteLine(host.LongPress(at[0], at[1]));
                             break;
                         case "network": host.Network(rest.ToLowerInvariant() != "off"); Console.WriteLine("network " + (rest.ToLowerInvariant() != "off" ? "on" : "off")); break;
                         case "push": Console.WriteLine(host.Push(rest)); break;

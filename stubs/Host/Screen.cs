@@ -352,6 +352,8 @@ namespace SYRINOR.Host
                 case TextCell cell: return tag + " " + Quote(cell.Text) + (string.IsNullOrEmpty(cell.Detail) ? "" : " " + Quote(cell.Detail));
                 case ListView list: return tag + " (" + list.TemplatedItems.Count + " rows)" + (list.IsRefreshing ? " (refreshing)" : "");
                 case ItemsView items: return tag + " (" + (items.ItemsSource?.Cast<object>().Count() ?? 0) + " items)";
+                case Xamarin.Forms.GoogleMaps.Map map:
+                    return tag + " [" + string.Join(" | ", map.Pins.Select(p => FormattableString.Invariant($"pin {p.Position.Latitude} {p.Position.Longitude}"))) + "]";
                 case Microcharts.Forms.ChartView chart:
                     return tag + " [" + string.Join(" | ", chart.Chart?.Entries?.Select(x => Clean($"{x.Label} {x.ValueLabel}")) ?? Enumerable.Empty<string>()) + "]";
             }
@@ -470,6 +472,15 @@ namespace SYRINOR.Host
         {
             var scanner = All(Popups().LastOrDefault() ?? Current(MainPage)).OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault(s => s.IsScanning);
             return scanner == null ? null : "scanned: " + (scanner.ScanImage(path)?.Text ?? "no barcode found");
+        }
+
+        /// <summary>A finger held on the map on the screen (the topmost popup's first) at that position.</summary>
+        public string LongPress(double latitude, double longitude)
+        {
+            var map = Visible(Popups().LastOrDefault() ?? Current(MainPage)).Select(x => x.Element).OfType<Xamarin.Forms.GoogleMaps.Map>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no map on the screen");
+            map.SendMapLongClicked(new Xamarin.Forms.GoogleMaps.Position(latitude, longitude));
+            return "long press on " + map.GetType().Name + (Names(map).FirstOrDefault() is string n ? "#" + n : "");
         }
 
         // ---------------------------------------------------------------- tapping

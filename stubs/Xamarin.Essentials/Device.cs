@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Essentials' device APIs: this machine's network, thread, version and vendor; what needs hardware answers from what the host hands to Platform.
+// Stand-in for Xamarin.Essentials' device APIs: this machine's network, thread, version and vendor; what needs hardware answers from what the host hands to Platform; the geocoder from a list of places.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,6 +7,7 @@ using System.Net.NetworkInformation;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 
 namespace Xamarin.Essentials
 {
@@ -117,14 +118,58 @@ namespace Xamarin.Essentials
             => Task.FromResult(Platform.Position);
     }
 
-    // No geocoder exists on this machine: nothing is found.
+    // The device's geocoder asks a server that is not here: it answers from the places in places.json
+    // (embedded). An address finds the places whose name or locality holds it; a position, the nearest place.
     public static class Geocoding
     {
+        class Place
+        {
+            public string Name { get; set; }
+            public string Locality { get; set; }
+            public string AdminArea { get; set; }
+            public string CountryName { get; set; }
+            public string PostalCode { get; set; }
+            public double Latitude { get; set; }
+            public double Longitude { get; set; }
+        }
+
+        static readonly Lazy<List<Place>> places = new Lazy<List<Place>>(() =>
+        {
+            using var reader = new StreamReader(typeof(Geocoding).Assembly.GetManifestResourceStream("Xamarin.Essentials.places.json"));
+            return JsonConvert.DeserializeObject<List<Place>>(reader.ReadToEnd());
+        });
+
+        static bool Holds(string text, string part) => text != null && text.IndexOf(part.Trim(), StringComparison.OrdinalIgnoreCase) >= 0;
+
+        // Squared distance on a flat map around the point: enough to tell which place is nearest.
+        static double Distance(Place place, double latitude, double longitude)
+        {
+            var east = (place.Longitude - longitude) * Math.Cos(latitude * Math.PI / 180);
+            var north = place.Latitude - latitude;
+            return east * east + north * north;
+        }
+
         public static Task<IEnumerable<Location>> GetLocationsAsync(string address)
-            => Task.FromResult(Enumerable.Empty<Location>());
+            => Task.FromResult<IEnumerable<Location>>(places.Value
+                .Where(p => Holds(p.Name, address) || Holds(p.Locality, address))
+                .Select(p => new Location(p.Latitude, p.Longitude))
+                .ToList());
 
         public static Task<IEnumerable<Placemark>> GetPlacemarksAsync(double latitude, double longitude)
-            => Task.FromResult(Enumerable.Empty<Placemark>());
+        {
+            var nearest = places.Value.OrderBy(p => Distance(p, latitude, longitude)).First();
+            return Task.FromResult<IEnumerable<Placemark>>(new[]
+            {
+                new Placemark
+                {
+                    Thoroughfare = nearest.Name,
+                    Locality = nearest.Locality,
+                    AdminArea = nearest.AdminArea,
+                    CountryName = nearest.CountryName,
+                    PostalCode = nearest.PostalCode,
+                },
+            });
+        }
     }
 
     public class FileResult

@@ -1,4 +1,4 @@
-// Stand-in for the Xamarin.Forms.GoogleMaps package (not served here): a map view that keeps its pins and draws nothing; no long press reaches it on this screen.
+// Stand-in for the Xamarin.Forms.GoogleMaps package (not served here): a map view that keeps its pins and draws nothing; the host's screen hands it a long press at a position.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -68,6 +68,9 @@ namespace Xamarin.Forms.GoogleMaps
         public UiSettings UiSettings { get; } = new UiSettings();
 
         public event EventHandler<MapLongClickedEventArgs> MapLongClicked;
+
+        // A finger held on the map at that point.
+        public void SendMapLongClicked(Position point) => MapLongClicked?.Invoke(this, new MapLongClickedEventArgs(point));
 
         public void MoveToRegion(MapSpan mapSpan, bool animate = true)
         {

@@ -106,6 +106,43 @@ namespace SYRINOR.Tests.Jobs
             Assert.Contains("Entry \"46.00\" placeholder \"Total\"", screen);
         }
 
+        [Fact]
+        public void AScannedCodeAndAPlaceFoundOrPressedOnTheMapFillTheDeliveryNoteAndAreSaved()
+        {
+            var host = fixture.StartSignedIn("ben", "Southwind Logistics");
+            var code = "PCL-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            host.Menu("Delivery Note");
+            host.WaitFor("Popup: NewTransactionFormPopup");
+            host.Type("Recipient", "Thabo");
+            host.Tap("BarcodeImage");
+            host.WaitFor("Popup: BarcodeScannerPopup");
+            Assert.Equal("scanned: " + code, host.File(LoginTests.QrCode(code, System.IO.Path.Combine(host.DataDirectory, "parcel.png"))));
+
+            // A long press on the map picks the nearest place.
+            host.Tap("Delivery address");
+            host.WaitFor("Map#Map [pin");
+            host.LongPress(-26.22, 28.16);
+            host.Tap("Select location");
+            Assert.Contains("Entry \"President Street, Germiston, Gauteng, South Africa, 1401\" placeholder \"Delivery address\"", host.Show());
+
+            host.Tap("Delivery address");
+            host.Type("Search", "Rivonia");
+            host.WaitFor("Rivonia Road, Sandton, Gauteng, South Africa, 2196");
+            host.Tap("Rivonia Road, Sandton, Gauteng, South Africa, 2196");
+            host.Tap("Select location");
+            var screen = host.Show();
+            Assert.Contains("Entry \"Rivonia Road, Sandton, Gauteng, South Africa, 2196\" placeholder \"Delivery address\"", screen);
+            Assert.Contains("Entry \"-26.1076 28.0567\" placeholder \"Delivery position\" (read-only)", screen);
+            Assert.Contains("Map#Map [pin -26.1076 28.0567]", screen);
+
+            host.Tap("action_Create.png");
+            host.Tap("Created");
+            FormSteps.WaitClosed(host);
+            var saved = FormSteps.Saved(fixture, 5001, 50004, code)["transactionData"]["5001"][0];
+            Assert.Equal("Rivonia Road, Sandton, Gauteng, South Africa, 2196", (string)saved["50005"]);
+            Assert.Equal("-26.1076 28.0567", (string)saved["50006"]);
+        }
+
         static int Lines(string screen, string line) => screen.Split('\n').Count(l => l.Trim() == line);
     }
 }

@@ -45,7 +45,7 @@ namespace SYRINOR.Tests.Jobs
 
             host.Tap("BarcodeScanner");
             host.WaitFor("Popup: BarcodeScannerPopup");
-            Assert.Equal("scanned: " + UrlsJson(), host.File(QrCode(UrlsJson())));
+            Assert.Equal("scanned: " + UrlsJson(), host.File(QrCode(UrlsJson(), Path.Combine(folder, "urls.png"))));
             Assert.Contains($"Entry \"{fixture.ServerUrl}\" placeholder \"Identity URL\"", host.Show());
 
             host.Tap("Save");
@@ -104,13 +104,12 @@ namespace SYRINOR.Tests.Jobs
 
         static string Token(HostApp host, string key) => host.Run(() => SecureStorage.GetAsync(key)).Result;
 
-        /// <summary>A PNG of the QR code of text, as a screen or a sheet of paper shows it to the camera.</summary>
-        string QrCode(string text)
+        /// <summary>A PNG at path of the QR code of text, as a screen or a sheet of paper shows it to the camera.</summary>
+        internal static string QrCode(string text, string path)
         {
             var pixels = new BarcodeWriterPixelData { Format = BarcodeFormat.QR_CODE, Options = new EncodingOptions { Width = 300, Height = 300 } }.Write(text);
             using var bitmap = new SKBitmap(new SKImageInfo(pixels.Width, pixels.Height, SKColorType.Bgra8888));
             Marshal.Copy(pixels.Pixels, 0, bitmap.GetPixels(), pixels.Pixels.Length);
-            var path = Path.Combine(folder, "urls.png");
             using (var png = bitmap.Encode(SKEncodedImageFormat.Png, 100))
                 File.WriteAllBytes(path, png.ToArray());
             return path;
