@@ -74,12 +74,12 @@ namespace SYRINOR.Host
                             break;
                         case "file": Console.WriteLine(host.File(rest)); break;
                         case "position":
-                            var lat = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                            var lat = Coordinates(rest);
                             host.Position(lat[0], lat[1]);
                             Console.WriteLine("position set");
                             break;
                         case "longpress":
-                            var at = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                            var at = Coordinates(rest);
                             Console.WriteLine(host.LongPress(at[0], at[1]));
                             break;
                         case "network": host.Network(rest.ToLowerInvariant() != "off"); Console.WriteLine("network " + (rest.ToLowerInvariant() != "off" ? "on" : "off")); break;
@@ -95,6 +95,9 @@ namespace SYRINOR.Host
                 }
             }
         }
+
+        /// <summary>"LAT LNG" as two numbers.</summary>
+        static double[] Coordinates(string text) => text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(p => double.Parse(p, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
         /// <summary>"a text" stands for a text with spaces.</summary>
         static string Unquote(string text) => text.Length > 1 && text.StartsWith("\"") && text.EndsWith("\"") ? text.Substring(1, text.Length - 2) : text;
