@@ -136,8 +136,7 @@ namespace Controls.Common
         public Color ErrorColor
         {
             get => ViewModel.ErrorColor;
-            // Setting ErrorColor writes to NormalColor on the view model.
-            set => ViewModel.NormalColor = value;
+            set => ViewModel.ErrorColor = value;
         }
         public Color DisabledColor
         {
