@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Globalization;
 
 namespace Controls.Helpers
 {
@@ -14,12 +15,12 @@ namespace Controls.Helpers
             object[] parameters = new object[] { value, quotient };
             double result = value / quotient;
 
-            // The fraction is found by splitting the formatted text on a dot, so this relies on a
-            // culture that writes decimals with a dot.
-            string[] splitResult = result.ToString().Split('.');
+            // The fraction is found by splitting the invariant-culture formatted text on a dot,
+            // which that culture always uses as the decimal separator.
+            string[] splitResult = result.ToString(CultureInfo.InvariantCulture).Split('.');
             if (splitResult.Length > 1)
             {
-                double temp = double.Parse(splitResult[0]) + 1;
+                double temp = double.Parse(splitResult[0], CultureInfo.InvariantCulture) + 1;
                 Debug.Log(MethodInfo.GetCurrentMethod(), parameters, $"{ result }");
 
                 return temp;
