@@ -68,12 +68,12 @@ namespace Controls.Helpers
 			get
 			{
 				// The counter is kept in preferences and rises on every read, so ids keep growing
-				// across restarts. Hour 9, minute 5, second 7 and counter 12 give "-95712".
+				// across restarts. Hour 9, minute 5, second 7 and counter 12 give "-09050712".
 				int iUniqueId = Preferences.Get("UniqueId", 0);
 				iUniqueId++;
 				Preferences.Set("UniqueId", iUniqueId);
 
-				return $"-{ DateTime.Now.Hour }{ DateTime.Now.Minute }{ DateTime.Now.Second }{ iUniqueId }";
+				return $"-{DateTime.Now.Hour:D2}{DateTime.Now.Minute:D2}{DateTime.Now.Second:D2}{ iUniqueId }";
 			}
 		}
     }

@@ -570,7 +570,7 @@ namespace SYRINOR.Mobile.Models
                             {
                                 // The store can give back a new id; the control then renames the
                                 // local file to it so the file and the field value stay in step.
-                                if (serviceResult.Value.ToString() != mediaFile.MediaFileId)
+                                if (serviceResult.Value != fileId)
                                 {
                                     fileUpload.RenameFile(mediaFile.MediaFileId, $"{serviceResult.Value}");
                                 }
@@ -607,7 +607,7 @@ namespace SYRINOR.Mobile.Models
                 {
                     signature.IsLoading = true;
                     var serviceResult = await FileStoreService.UploadFilesToFileStore(new LocalMedia(signature.MediaFile.FilePath, signature.MediaFile.MediaFileId));
-                    if (serviceResult.IsSuccess)
+                    if (serviceResult.IsSuccess && serviceResult.Value != fileId)
                     {
                         StringValue = $"{serviceResult.Value}";
                         signature.RenameFile($"{serviceResult.Value}");
