@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using Controls.Enums;
 
@@ -84,9 +85,8 @@ namespace Controls.Helpers
 
         public void Seperate(double value, int dataTypeId)
         {
-            // Uses the current culture's formatting of the double, which may put a comma as the
-            // decimal mark.
-            Seperate(value.ToString(), dataTypeId);
+            // Formats the double culture-independently, then uses the configured decimal separator.
+            Seperate(value.ToString(CultureInfo.InvariantCulture).Replace(".", StaticValues.DecimalSeperator), dataTypeId);
         }
 
         /// <summary>
@@ -147,7 +147,7 @@ namespace Controls.Helpers
                 {
                     decimalDecimalCount = 0;
                 }
-                if (decimal.TryParse(value, out decimal deciValue))
+                if (decimal.TryParse(value.Replace(StaticValues.DecimalSeperator, "."), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal deciValue))
                 {
                     DeciValue = decimal.Round(deciValue, decimalDecimalCount);
                 }
