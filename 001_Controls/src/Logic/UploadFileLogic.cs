@@ -295,7 +295,7 @@ namespace Controls.Logic
                 // lands on the same cache path.
                 string newFile = Path.Combine(FileSystem.CacheDirectory, photo.FileName);
                 using (var stream = await photo.OpenReadAsync())
-                using (var newStream = File.OpenWrite(newFile))
+                using (var newStream = File.Create(newFile))
                 {
                     await stream.CopyToAsync(newStream);
                 }
