@@ -176,12 +176,13 @@ namespace Controls.ViewModel.Popups
                 });
 
                 // Completed even when geocoding failed, so SelectLocation does not wait forever;
-                // an exception before this point leaves it pending.
+                // an exception before this point completes it in the catch.
                 SearchingAddressTask?.TrySetResult(true);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message ?? "");
+                SearchingAddressTask?.TrySetResult(true);
             }
         }
 
@@ -205,14 +206,21 @@ namespace Controls.ViewModel.Popups
         public async void MapLongClicked(object sender, Pin e)
         {
             SearchingAddressTask = new TaskCompletionSource<bool>();
-            var placemarks = await Geocoding.GetPlacemarksAsync(e.Position.Latitude, e.Position.Longitude);
-            string address = Permute.PlaceMarkToString(placemarks.FirstOrDefault());
-            var model = new LocationModel
+            try
             {
-                Position = e.Position,
-                Address = address
-            };
-            SelectedItem = model;
+                var placemarks = await Geocoding.GetPlacemarksAsync(e.Position.Latitude, e.Position.Longitude);
+                string address = Permute.PlaceMarkToString(placemarks.FirstOrDefault());
+                var model = new LocationModel
+                {
+                    Position = e.Position,
+                    Address = address
+                };
+                SelectedItem = model;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message ?? "");
+            }
             SearchingAddressTask.TrySetResult(true);
         }
 
