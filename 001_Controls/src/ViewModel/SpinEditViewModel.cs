@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Controls.Helpers;
 using Controls.ViewModel.Common;
 using Xamarin.Forms;
@@ -129,7 +130,7 @@ namespace Controls.ViewModel
                     }
                 }
                 double decimalIncrement = 0;
-                bool isValid = double.TryParse(val + "1", out decimalIncrement);
+                bool isValid = double.TryParse(val + "1", NumberStyles.Float, CultureInfo.InvariantCulture, out decimalIncrement);
                 // When the culture rejects ".", the same number is parsed with "," as the
                 // separator.
                 if (!isValid)
