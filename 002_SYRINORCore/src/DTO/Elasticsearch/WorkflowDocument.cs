@@ -167,7 +167,7 @@ namespace SYRINOR.Core.DTO.Elasticsearch
             // AutoMap runs first, and the three listed text fields then override it to use this
             // analyzer.
             return new CreateIndexDescriptor(tenantIdentifier.ToLower() + "-work-workflow") //use tenant id from current session
-                .Settings(s => s.NumberOfShards(0).NumberOfReplicas(0)
+                .Settings(s => s.NumberOfShards(1).NumberOfReplicas(0)
                 .Analysis(a => a.Analyzers(an => an.Custom("analyzer_startswith", sa => sa.Tokenizer("keyword").Filters("lowercase")))))
                 .Map<WorkflowDocument>(doc => doc.AutoMap()
                 .Properties(p => p
