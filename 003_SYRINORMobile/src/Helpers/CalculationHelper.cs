@@ -223,7 +223,7 @@ namespace SYRINOR.Mobile.Helpers
                 }
                 else if (fieldViewItem.Field.ControlTypeId == 3)
                 {
-                    rawCalculationString = rawCalculationString.Replace($"{"{|Field:"}{fieldId}{"|}"}", "\"" + EscapeJavaScript(fieldValue.Replace(" ", "T")) + "\"");
+                    rawCalculationString = rawCalculationString.Replace($"{"{|Field:"}{fieldId}{"|}"}", "\"" + EscapeJavaScript((fieldValue ?? string.Empty).Replace(" ", "T")) + "\"");
                 }
                 else
                 {
@@ -435,7 +435,6 @@ namespace SYRINOR.Mobile.Helpers
                     calItem.CalculationString = calItem.CalculationString.Replace("\n", string.Empty);
                     calItem.CalculationString = calItem.CalculationString.Replace("\r", string.Empty);
                     calItem.CalculationString = calItem.CalculationString.Replace("\t", string.Empty);
-                    calItem.CalculationString = calItem.CalculationString.Replace("\"\"", string.Empty);
 
                     try
                     {
@@ -483,7 +482,8 @@ namespace SYRINOR.Mobile.Helpers
             {
                 foreach (int fieldId in formulaObjects)
                 {
-                    formula = formula.Replace($"{"{|Field:"}{fieldId}{"|}"}", EscapeJavaScript(json[fieldId.ToString()].ToString()));
+                    string jsonValue = json[fieldId.ToString()].ToString();
+                    formula = formula.Replace($"{"{|Field:"}{fieldId}{"|}"}", IsJavaScriptLiteral(jsonValue) ? jsonValue : "\"" + EscapeJavaScript(jsonValue) + "\"");
                 }
 
                 try
@@ -571,7 +571,7 @@ namespace SYRINOR.Mobile.Helpers
         public static string CheckIsFloat(string str)
         {
             double result = 0;
-            if (double.TryParse(str, out result))
+            if (double.TryParse(str, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
             {
                 string resultString = Math.Round(result, StaticValues.DecimalCount).ToString();
 
