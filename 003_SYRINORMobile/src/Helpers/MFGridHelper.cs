@@ -181,9 +181,9 @@ namespace SYRINOR.Mobile.Helpers
             {
                 DateTime parseDateTime = DateTime.Now;
                 if (DateTime.TryParse(str, out parseDateTime)) {
-                    // Parsed dates are turned to local time before formatting with the saved date
-                    // format.
-                    var date = parseDateTime.ToLocalTime();
+                    // Parsed dates with a time zone are turned to local time before formatting with
+                    // the saved date format; dates without one are kept as written.
+                    var date = parseDateTime.Kind == DateTimeKind.Unspecified ? parseDateTime : parseDateTime.ToLocalTime();
                     return date.ToString(StaticValues.DateFormat);
                 }
                 // Unparseable text falls back to the part before the first space, for example "x

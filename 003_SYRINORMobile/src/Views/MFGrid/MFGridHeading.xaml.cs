@@ -177,12 +177,12 @@ namespace SYRINOR.Mobile.Views.MFGrid
                 {
 
                     var datetime = new DateTime();
-                    // Parsed dates are shown in local time in StaticValues.DateFormat; unparseable
-                    // text is shown as it is.
+                    // Parsed dates with a time zone are shown in local time and dates without one
+                    // as written, in StaticValues.DateFormat; unparseable text is shown as it is.
                     if(DateTime.TryParse(value, out datetime))
                     {
                         var lbl = (Label)Frame.Content;
-                        lbl.Text = datetime.ToLocalTime().ToString(StaticValues.DateFormat);
+                        lbl.Text = (datetime.Kind == DateTimeKind.Unspecified ? datetime : datetime.ToLocalTime()).ToString(StaticValues.DateFormat);
                     }
                     else
                     {
