@@ -27,8 +27,8 @@ namespace SYRINOR.Mobile.Helpers
                 // object.
                 queryRequest = JsonConvert.DeserializeObject<QueryRequest>(JsonConvert.SerializeObject(query));
 
-                // The check is case-sensitive, so "@userid" in lower case gets no parameter.
-                if (query.QueryString.Contains("@UserId"))
+                // The check ignores case, so "@userid" in any case gets the parameter.
+                if (query.QueryString.ToLower().Contains("@userid"))
                 {
                     List<QueryParameter> query_parameters = new List<QueryParameter> { 
                         new QueryParameter
