@@ -59,16 +59,16 @@ namespace SYRINOR.Mobile.Helpers
                 regex = regex.Replace("{|","_%");
                 regex = regex.Replace("|}","%");
 
-                var regexfields = regex.Split('_');
+                var regexfields = regex.Split(new[] { "_%" }, StringSplitOptions.None);
 
                 // Procssing text in tn sections
                 foreach (string str in regexfields) 
                 {
-                    if (str.Contains("%Global:")) 
+                    if (str.Contains("Global:")) 
                     {
                         // The same token scheme as GetIdsInRegex, but the value stays a string, so
                         // any name is accepted.
-                        var regexColumn = Regex.Match(str, @"%Global:(?<val>.*)%");
+                        var regexColumn = Regex.Match("%" + str, @"%Global:(?<val>.*)%");
                         try 
                         {
                             var fieldString = regexColumn.Groups["val"].Value;
@@ -114,9 +114,8 @@ namespace SYRINOR.Mobile.Helpers
             }
             if(regex.Contains("paramTransactionId")) 
             {
-                // When the transaction key is present but there is no '&', this index throws
-                // outside the try block.
-                var rgxstep = Regex.Match(parts[1], @"paramTransactionId=(?<trans>.*)");
+                // When the transaction key is present but there is no '&', the id is left as 0.
+                var rgxstep = Regex.Match(parts.Length > 1 ? parts[1] : string.Empty, @"paramTransactionId=(?<trans>.*)");
                 try 
                 {
                     transactionId = int.Parse(rgxstep.Groups["trans"].Value);
