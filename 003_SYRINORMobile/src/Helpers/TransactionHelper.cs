@@ -53,7 +53,7 @@ namespace SYRINOR.Mobile.Helpers
                                                 {
                                                     var tempImages = new List<string>();
                                                     // The whole list is replaced: non-negative ids are
-                                                    // dropped from it. A duplicate id makes ImageIds.Add
+                                                    // kept as they are. A duplicate id makes ImageIds.Add
                                                     // throw, and that cell is then left as it was.
                                                     foreach (var image in transactionViewModel.TransactionData[fc.FormColumnId.ToString()][i][field.FieldId.ToString()] as IEnumerable<object>)
                                                     {
@@ -63,6 +63,10 @@ namespace SYRINOR.Mobile.Helpers
                                                             var newId = $"OfflineAttachment-{id}";
                                                             imageExtraction.ImageIds.Add(newId, id);
                                                             tempImages.Add(newId);
+                                                        }
+                                                        else
+                                                        {
+                                                            tempImages.Add(id);
                                                         }
                                                     }
                                                     imageExtraction.TransactionViewModel.TransactionData[fc.FormColumnId.ToString()][i][field.FieldId.ToString()] = tempImages;
