@@ -32,12 +32,11 @@ namespace SYRINOR.Mobile.Helpers
                         var parameters = new List<Core.DTO.QueryParameter>();
                         foreach (var columnParameterField in param.ColumnParameterFields)
                         {
-                            // Only fields with no value are sent as parameters, and they are sent
-                            // with that empty value. A FieldId missing from objectsInForm throws
+                            // Only fields with a value are sent as parameters, and they are sent
+                            // with that value. A FieldId missing from objectsInForm throws
                             // and ends all validation.
-                            if (string.IsNullOrEmpty(objectsInForm[columnParameterField.FieldId].StringValue))
+                            if (!string.IsNullOrEmpty(objectsInForm[columnParameterField.FieldId].StringValue))
                             {
-                                var entry = (Entry)objectsInForm[columnParameterField.FieldId].ControlView;
                                 parameters.Add(new Core.DTO.QueryParameter
                                 {
                                     Name = objectsInForm[columnParameterField.FieldId].Field.FieldName,
@@ -95,10 +94,11 @@ namespace SYRINOR.Mobile.Helpers
                                 // as a warning.
                                 if(evaluatedResult.ToString().ToLower().Contains("error"))
                                 {
-                                    // Throws if data is empty. The catch below then leaves the
-                                    // column in its previous state.
-                                    var jsonHolder = jsonResult["data"][0];
                                     columnParameters[key].Column.BorderColor = Color.Red;
+                                    columnParameters[key].IsValid = false;
+                                    // Throws if data is empty. The column has already been
+                                    // marked invalid by then.
+                                    var jsonHolder = jsonResult["data"][0];
                                     try
                                     {
                                         foreach (var item in jsonHolder.Keys)
@@ -115,8 +115,9 @@ namespace SYRINOR.Mobile.Helpers
                                 }
                                 else if(evaluatedResult.ToString().ToLower().Contains("warning"))
                                 {
-                                    var jsonHolder = jsonResult["data"][0];
                                     columnParameters[key].Column.BorderColor = Color.OrangeRed;
+                                    columnParameters[key].IsValid = false;
+                                    var jsonHolder = jsonResult["data"][0];
                                     try
                                     {
                                         foreach (var item in jsonHolder.Keys)
@@ -133,8 +134,9 @@ namespace SYRINOR.Mobile.Helpers
                                 }
                                 else if (evaluatedResult.ToString().ToLower().Contains("false"))
                                 {
-                                    var jsonHolder = jsonResult["data"][0];
                                     columnParameters[key].Column.BorderColor = Color.Red;
+                                    columnParameters[key].IsValid = false;
+                                    var jsonHolder = jsonResult["data"][0];
                                     try
                                     {
                                         foreach (var item in jsonHolder.Keys)
