@@ -63,7 +63,7 @@ namespace SYRINOR.Mobile.Logic
 
                 foreach (var item in keyValuePair)
                 {
-                    if (item.ContainsKey(verticalKey))
+                    if (item.ContainsKey(verticalKey) && item[verticalKey] != null)
                     {
                         // ValueHelper.ToFloat is expected to give NaN for unparsable text, which
                         // the next check filters out.
