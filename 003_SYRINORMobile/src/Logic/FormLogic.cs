@@ -40,6 +40,8 @@ namespace SYRINOR.Mobile.Logic
             {
                 this.OAuthToken = oAuthToken;
             }
+            this.ControlTypeCreator = new ControlTypeCreator();
+            this.ControlTypeCreator.Prefix = "Forms";
             this.Init();
         }
 
