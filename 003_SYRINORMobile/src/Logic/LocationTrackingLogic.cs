@@ -21,11 +21,12 @@ namespace SYRINOR.Mobile.Logic
 	public class LocationTrackingLogic : LogicBase
 	{
 		/// <summary>
-		/// Returns the cached schedule. The cache is overwritten only when tracking is required,
+		/// Returns the schedule that applies now, or null. The cache is overwritten only when tracking is required,
 		/// the logged-in user is listed, and the configured schedule is active and has started.
 		/// </summary>
 		async Task<Schedule> GetLocationTrackingSchedule(LocationTrackingViewModel locationTrackingViewModel)
 		{
+			Schedule applicable = null;
 			try
 			{
 				if (locationTrackingViewModel.LocationTrackingSetup.MustTrack)
@@ -44,6 +45,7 @@ namespace SYRINOR.Mobile.Logic
 									if (_schedule.IsActive && DateTime.Now >= _schedule.StartDateTime)
 									{
 										CacheService.CacheData.Schedule = _schedule;
+										applicable = _schedule;
 										await CacheService.SaveCacheData();
 										// This break leaves only the schedule loop, so the user
 										// loop keeps going.
@@ -58,8 +60,9 @@ namespace SYRINOR.Mobile.Logic
 			catch (Exception ex)
 			{
 				Console.WriteLine(ex.Message ?? "");
+				applicable = CacheService.CacheData.Schedule;
 			}
-			Schedule schedule = CacheService.CacheData.Schedule;
+			Schedule schedule = applicable;
 			return schedule;
 		}
 
