@@ -138,7 +138,7 @@ namespace SYRINOR.Mobile.Logic
                             VisualHelper.Toast(response.Error ?? "", "warning.png", false);
                             // Errors containing "error 1" keep the identity session; other errors
                             // log out.
-                            if (!response.Error.Contains("error 1"))
+                            if (!(response.Error ?? "").Contains("error 1"))
                             {
                                 await AccountService.IdentityLogoutAsync();
                             }
