@@ -492,6 +492,10 @@ namespace SYRINOR.Mobile.Logic
                 // comma-separated list, e.g. "a, b" gives "a" and " b", both trimmed later.
                 JsonData Jdata = JsonMapper.ToObject(scanResult);
                 valuesToSearch = Decipher(Jdata);
+                if (valuesToSearch.Count == 0 && !Jdata.IsArray && !Jdata.IsObject)
+                {
+                    valuesToSearch.AddRange(scanResult.Trim().Split(','));
+                }
             }
             catch (Exception)
             {
@@ -521,7 +525,7 @@ namespace SYRINOR.Mobile.Logic
                             foreach (var searchVal in valuesToSearch)
                             {
                                 //Make sure not to add numbers
-                                if (!int.TryParse(val.ToString(), out _))
+                                if (val != null && !int.TryParse(val.ToString(), out _))
                                 {
                                     string val1 = val.ToString().ToLower().Trim();
                                     string val2 = searchVal.ToLower().Trim();
