@@ -336,9 +336,8 @@ namespace SYRINOR.Mobile.Models
                     requestResult.Value.QueryData = requestResult.Value.QueryData.Take(StaticValues.QueryResultCount).ToList();
 
                     Dictionary<string, object> foundResult = null;
-                    // This loops over the request object's QueryData, not the rows the service
-                    // returned.
-                    foreach (Dictionary<string, object> result in queryRequestResult.QueryData)
+                    // This loops over the rows the service returned.
+                    foreach (Dictionary<string, object> result in requestResult.Value.QueryData)
                     {
                         bool hasFound = false;
                         foreach (object value in result.Values)
