@@ -65,17 +65,24 @@ namespace SYRINOR.Mobile.Queries
 
             async void ShareFileAsync(GetFileSharingResult query)
             {
-                // The file name gains a ".json" suffix; a null name gives the file ".json".
-                string path = Path.Combine(FileSystem.CacheDirectory, $"{query.FileName}.json");
-                File.WriteAllText(path, JsonConvert.SerializeObject(query.Data));
-
-                await Share.RequestAsync(new ShareFileRequest
+                try
                 {
-                    Title = query.FileName ?? "",
-                    File = new ShareFile(path)
-                });
+                    // The file name gains a ".json" suffix; a null name gives the file ".json".
+                    string path = Path.Combine(FileSystem.CacheDirectory, $"{query.FileName}.json");
+                    File.WriteAllText(path, JsonConvert.SerializeObject(query.Data));
 
-                taskCompletionSource.TrySetResult(true);
+                    await Share.RequestAsync(new ShareFileRequest
+                    {
+                        Title = query.FileName ?? "",
+                        File = new ShareFile(path)
+                    });
+
+                    taskCompletionSource.TrySetResult(true);
+                }
+                catch (Exception ex)
+                {
+                    taskCompletionSource.TrySetException(ex);
+                }
             }
         }
     }

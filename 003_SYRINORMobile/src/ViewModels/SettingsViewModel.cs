@@ -256,7 +256,14 @@ namespace SYRINOR.Mobile.ViewModels
 
         private async void ShareErrors(object obj)
         {
-            await SettingsLogic.ShareErrorsAsync();
+            try
+            {
+                await SettingsLogic.ShareErrorsAsync();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message ?? "");
+            }
         }
     }
 }
