@@ -36,14 +36,17 @@ namespace SYRINOR.Mobile.Services
                 if (result.IsSuccess)
                 {
                     var wrapper = JsonConvert.DeserializeObject<ApiWrapper<ReportData>>(result.Value);
-                    // Only type 4 reports are cached; types 2, 3 and any other type fall through
-                    // to the final read from the cache, which throws if the report id was never
-                    // cached and is then turned into an error result.
+                    // Only type 4 reports are cached; types 2 and 3 are returned directly, and any
+                    // other type falls through to the final read from the cache, which throws if the
+                    // report id was never cached and is then turned into an error result.
                     switch (wrapper.Data.ReportTypeId)
                     {
                         case 2:
                         case 3:
-                            break;
+                            return new ServiceResult<ReportData>()
+                            {
+                                Value = wrapper.Data
+                            };
                         case 4:
                             // With SaveData set the data is written to the cache and returned from
                             // there after saving; without it the data goes straight back to the
