@@ -267,9 +267,9 @@ namespace SYRINOR.Mobile.Services
                           wrapper.Data.WhenUpdated = model.WhenUpdated;
                           CacheService.CacheTransactions.RoutingViewModels[true][model.RoutingId] = wrapper.Data;
                           await CacheService.SaveCacheTransactions();
+                          return new ServiceResult<RoutingViewModel<TransactionViewModel>>() { Value = wrapper.Data };
                       }
-                      // The error result is returned even after a successful save, so callers get
-                      // the updated data only through the cache.
+                      // The error result is returned when the sync request fails.
                       return new ServiceResult<RoutingViewModel<TransactionViewModel>>(result.Error);
                   }
               }
