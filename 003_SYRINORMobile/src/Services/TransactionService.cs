@@ -143,7 +143,7 @@ namespace SYRINOR.Mobile.Services
 					{
 						// After a successful save the inbox is refreshed and the saved
 						// transaction's detail is fetched, so the cache reflects the new state.
-						var targetModel = (await GetTransactionListAsync(true)).Value.Find(obj => obj.TransactionId == apiWrapper.Data);
+						var targetModel = (await GetTransactionListAsync(true)).Value?.Find(obj => obj.TransactionId == apiWrapper.Data);
 						if (targetModel != null)
 						{
 							await GetTransactionViewModelAsync(targetModel);
