@@ -301,6 +301,10 @@ namespace SYRINOR.Mobile.ViewModels
         /// </summary>
         public void OpenLinks(string type)
         {
+            if (AboutViewModelObject == null)
+            {
+                return;
+            }
             if (type == "privacypolicy")
             {               
                 Launcher.OpenAsync(new Uri(AboutViewModelObject.PrivacyPolicy));
