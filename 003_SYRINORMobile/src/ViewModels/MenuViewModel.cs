@@ -18,8 +18,8 @@ namespace SYRINOR.Mobile.ViewModels
         private Func<string, Task<string>> evaluateJavascript;
         /// <summary>
         /// Reads the cache in the constructor. Any failure, such as no tenant matching the user's
-        /// TenantId, is only written to the console. In that case the menu is left unbuilt and
-        /// unsubscribed.
+        /// TenantId, is only written to the console. A failure reading the tenant, name or page
+        /// height still leaves the menu built and subscribed.
         /// </summary>
         public MenuViewModel()
         {
@@ -28,10 +28,17 @@ namespace SYRINOR.Mobile.ViewModels
             try
             {
                 this.CacheService = App.GetService<ICacheService>();
-                // Menu height is the main page height less 95, for example 740 gives 645.
-                this.HeightRequest = Application.Current.MainPage.Height - 95;
-                this.TenantString = $"{ValueHelper.Translate(null, "tenant", "Tenant")}: {CacheService.CacheData.Tenants.Find(tenant => tenant.TenantId == CacheService.CacheData.User.TenantId).TenantName}";
-                this.WelcomeNote = $"{ValueHelper.Translate("navbar", "hello", "Hello")} {CacheService.CacheData.User.UserPersonal.FirstName}";
+                try
+                {
+                    // Menu height is the main page height less 95, for example 740 gives 645.
+                    this.HeightRequest = Application.Current.MainPage.Height - 95;
+                    this.TenantString = $"{ValueHelper.Translate(null, "tenant", "Tenant")}: {CacheService.CacheData.Tenants.Find(tenant => tenant.TenantId == CacheService.CacheData.User.TenantId).TenantName}";
+                    this.WelcomeNote = $"{ValueHelper.Translate("navbar", "hello", "Hello")} {CacheService.CacheData.User.UserPersonal.FirstName}";
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
 
                 this.BuildSideMenu(null, null);
                 // Rebuilds the whole menu on each "MobileMenuItemsViewModel" message. The first
