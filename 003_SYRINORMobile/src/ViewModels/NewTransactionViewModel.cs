@@ -43,12 +43,14 @@ namespace SYRINOR.Mobile.ViewModels {
             try {
                 this.TransactionList = await this.TransactionLogic.GetTransactionList(false);
                 this.DisplayList = this.TransactionList;
-                // On failure IsVisible and IsRefreshing stay true, so the indicators stay on.
+                // Hides the loading and refresh indicators once the list has loaded.
                 this.IsVisible = false;
                 this.IsRefreshing = false;
             }
             catch (Exception ex) {
                 System.Console.WriteLine(ex.Message);
+                this.IsVisible = false;
+                this.IsRefreshing = false;
             }
         }
         private void Refresh() {
@@ -61,11 +63,16 @@ namespace SYRINOR.Mobile.ViewModels {
         public async void SelectTransaction(TransactionAndWorkflowModel model) {
             if (model != null) {
                 this.IsVisible = true;
-                // The load result is overwritten just below, so the indicator always ends hidden.
-                this.IsVisible = await this.TransactionLogic.LoadTransactionForm(model, false);
-                // The current form id is saved with a transaction prefix so it is not confused
-                // with a workflow id.
-                Xamarin.Essentials.Preferences.Set(StaticValues.CurrentFormId, StaticValues.NewTransactionModel + model.FormId);
+                try {
+                    // The load result is overwritten just below, so the indicator always ends hidden.
+                    this.IsVisible = await this.TransactionLogic.LoadTransactionForm(model, false);
+                    // The current form id is saved with a transaction prefix so it is not confused
+                    // with a workflow id.
+                    Xamarin.Essentials.Preferences.Set(StaticValues.CurrentFormId, StaticValues.NewTransactionModel + model.FormId);
+                }
+                catch (Exception ex) {
+                    System.Console.WriteLine(ex.Message);
+                }
             }
             this.IsVisible = false;
         }
