@@ -49,6 +49,8 @@ namespace SYRINOR.Mobile.ViewModels
             }
             catch (Exception ex) {
                 System.Console.WriteLine(ex.Message);
+                this.IsVisible = false;
+                this.IsRefreshing = false;
             }
         }
         private void Refresh() {
