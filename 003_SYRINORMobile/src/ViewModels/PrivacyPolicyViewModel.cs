@@ -24,7 +24,7 @@ namespace SYRINOR.Mobile.ViewModels {
         public Command LinkCommand { get; }
 
         private void AcceptAndContinue() {
-            TaskcompletionSource.SetResult(true);
+            TaskcompletionSource.TrySetResult(true);
         }
 
         private void Link(object obj) {
