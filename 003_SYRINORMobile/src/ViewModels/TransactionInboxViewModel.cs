@@ -179,8 +179,8 @@ namespace SYRINOR.Mobile.ViewModels
             IsVisible = true;
             try
             {
-                // On failure IsVisible and IsRefreshing stay true, leaving the loader and refresh
-                // spinner visible.
+                // On failure IsVisible and IsRefreshing are cleared as well, hiding the loader and
+                // refresh spinner.
                 transactionInboxList = await TransactionLogic.GetTransactionList(true);
                 DisplayList = transactionInboxList;
                 IsVisible = false;
@@ -189,6 +189,8 @@ namespace SYRINOR.Mobile.ViewModels
             catch (Exception e)
             {
                 Console.WriteLine(e.Message ?? "");
+                IsVisible = false;
+                IsRefreshing = false;
             }
         }
 
