@@ -189,8 +189,7 @@ namespace SYRINOR.Mobile.ViewModels
                 {
                     DisplayList = workflowList;
                 }
-                // These flags are reset only on success. If an exception is thrown, the busy
-                // indicator and refresh spinner stay on.
+                // These flags are reset here on success and in the catch block on failure.
                 IsVisible = false;
                 IsRefreshing = false;
             }
@@ -198,6 +197,8 @@ namespace SYRINOR.Mobile.ViewModels
             {
                 // Errors are written to the console only; nothing is shown to the user.
                 Console.WriteLine(ex.Message ?? "");
+                IsVisible = false;
+                IsRefreshing = false;
             }
         }
 
