@@ -251,11 +251,11 @@ namespace SYRINOR.Mobile.Views.MFGrid
                 // with a count of 2, "1,234.5" becomes "1,234.50" and "7" becomes "7.00".
                 if (DataTypeId == (int)DataTypes.Double)
                 {
-                    // Appending "." guarantees Split yields a second element, so split[1] exists
-                    // for whole numbers.
-                    if (!value.Contains("."))
+                    // Appending the decimal separator guarantees Split yields a second element, so
+                    // split[1] exists for whole numbers.
+                    if (!value.Contains(StaticValues.DecimalSeperator.ToCharArray()[0].ToString()))
                     {
-                        value = value + ".";
+                        value = value + StaticValues.DecimalSeperator.ToCharArray()[0];
                     }
                     string[] split = value.Split(StaticValues.DecimalSeperator.ToCharArray()[0]);
 
