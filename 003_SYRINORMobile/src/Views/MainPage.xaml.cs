@@ -221,16 +221,13 @@ namespace SYRINOR.Mobile.Views
                     // The flag is cleared only after the bar is gone, so a cancel does not carry
                     // over into the next sync.
                     MainLogic.SyncLogic.CancelSyncing = false;
+                    IsSyncing = false;
                 }
                 else
                 {
                     VisualHelper.Toast(ValueHelper.Translate("toast", "noInternet", AppResources.toast_NoInternet), "nointernet.png", false, 4);
                 }
             }
-
-            // Runs on every path, including the offline toast and a call made while a sync is
-            // already running.
-            IsSyncing = false;
         }
 
         /// <summary>
