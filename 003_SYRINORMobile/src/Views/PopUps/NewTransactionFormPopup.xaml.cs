@@ -170,6 +170,10 @@ namespace SYRINOR.Mobile.Views.PopUps
 
         public async void DisplayActions(string str)
         {
+            if (IsTapped)
+            {
+                return;
+            }
             try
             {
                 // Prevents a second tap from starting while the button animations are still being
