@@ -12,8 +12,7 @@ namespace SYRINOR.Mobile.Views.PopUps
     {
         /// <summary>
         /// The caller awaits source.Task; this page completes it with true on accept or false on
-        /// cancel. SetResult throws if the task was already completed, so only one of these paths
-        /// may run.
+        /// cancel. Only the first of these paths to run sets the result; later calls are ignored.
         /// </summary>
         public PrivacyPolicy(TaskCompletionSource<bool> source)
         {
@@ -40,13 +39,13 @@ namespace SYRINOR.Mobile.Views.PopUps
 
         private async void Button_Clicked(object sender, EventArgs e)
         {
-            TaskcompletionSource.SetResult(true);
+            TaskcompletionSource.TrySetResult(true);
         }
 
 
         public async void Cancel()
         {
-            TaskcompletionSource.SetResult(false);
+            TaskcompletionSource.TrySetResult(false);
         }
     }
 }
