@@ -259,6 +259,15 @@ namespace SYRINOR.Mobile.Droid
             }
         }
 
+        protected override void OnNewIntent(Intent intent)
+        {
+            base.OnNewIntent(intent);
+            Intent = intent;
+            var payload = GetPayLoadFromIntent();
+            if (payload != null)
+                LoadApplication(new App(payload));
+        }
+
         protected override void OnResume()
         {
 
