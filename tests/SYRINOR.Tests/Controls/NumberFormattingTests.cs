@@ -1,3 +1,4 @@
+using System.Globalization;
 using Controls.Enums;
 using Controls.Helpers;
 using Xunit;
@@ -42,6 +43,24 @@ namespace SYRINOR.Tests.Controls
         {
             Assert.Equal("1234.5", Parse("1,234.5", DataType.Decimal).ActualValue);
             Assert.Equal("12.00", Parse("12,", DataType.Decimal).DisplayValue);
+        }
+
+        [Fact]
+        public void OnADeviceThatWritesADecimalCommaNumbersKeepTheirValue()
+        {
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = ",";
+            culture.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = culture;
+            try
+            {
+                Assert.Equal("1234.5", Parse("1234.5", DataType.Decimal).ActualValue);
+                Assert.Equal("2", new ThousandSeperator(2.4).ActualValue);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            }
         }
 
         [Fact]

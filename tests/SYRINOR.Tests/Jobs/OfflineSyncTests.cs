@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using SYRINOR.Core.Models.Workflow;
+using SYRINOR.Core.ViewModels;
 using SYRINOR.Host;
+using SYRINOR.Mobile.Helpers;
 using SYRINOR.Tests.Host;
 using Xunit;
 
@@ -71,6 +75,25 @@ namespace SYRINOR.Tests.Jobs
                 Assert.Equal(content, state.Files[fileId]);
                 Assert.Contains(state.List("routings"), r => (long)r["transactionId"] == leave);
             }
+        }
+
+        [Fact]
+        public void AnAttachmentFieldKeepsItsUploadedFilesBesideTheOnesWaitingForUpload()
+        {
+            var field = new Field { FieldId = 10011, ControlTypeId = 18 };
+            var transaction = new TransactionViewModel
+            {
+                Form = new Form { FormRows = new[] { new FormRow { FormColumns = new[] { new FormColumn { FormColumnId = 1001, Fields = new[] { field } } } } } },
+                TransactionData = new Dictionary<string, List<Dictionary<string, object>>>
+                {
+                    ["1001"] = new List<Dictionary<string, object>> { new Dictionary<string, object> { ["10011"] = new[] { "7", "-12" } } },
+                },
+            };
+
+            var extraction = TransactionHelper.ExtractTransactionAttachmentsIds(transaction);
+
+            Assert.Equal(new[] { "7", "OfflineAttachment--12" }, (IEnumerable<string>)extraction.TransactionViewModel.TransactionData["1001"][0]["10011"]);
+            Assert.Equal("-12", extraction.ImageIds["OfflineAttachment--12"]);
         }
     }
 }

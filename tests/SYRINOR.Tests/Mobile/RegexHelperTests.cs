@@ -21,6 +21,7 @@ namespace SYRINOR.Tests.Mobile
 
             Assert.Equal(new[] { 10022, 10023 }, RegexHelper.GetIdsInRegex(formula));
             Assert.Equal(new[] { "Bonus" }, RegexHelper.GetGlobalParamValuesInRegex(formula));
+            Assert.Equal(new[] { "Bonus_Rate" }, RegexHelper.GetGlobalParamValuesInRegex("{|Field:10022|} * {|Global:Bonus_Rate|}"));
             Assert.Empty(RegexHelper.GetIdsInRegex("https://intranet.example/expense-policy"));
         }
     }
