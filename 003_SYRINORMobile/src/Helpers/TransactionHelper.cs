@@ -76,7 +76,7 @@ namespace SYRINOR.Mobile.Helpers
                                                     App.Log(new LogModel(_Class, nameof(ExtractTransactionAttachmentsIds), debug + "\r\n" + ex.Message, transactionViewModel, false));
                                                 }
                                             }
-                                            else if (field.ControlTypeId == 21)
+                                            else if (field.ControlTypeId == (int)ControlTypeEnum.SignatureImage)
                                             {
                                                 try
                                                 {
@@ -93,7 +93,7 @@ namespace SYRINOR.Mobile.Helpers
                                                     App.Log(new LogModel(_Class, nameof(ExtractTransactionAttachmentsIds), debug + "\r\n" + ex.Message, transactionViewModel, false));
                                                 }
                                             }
-                                            else if (field.ControlTypeId == 13)
+                                            else if (field.ControlTypeId == (int)ControlTypeEnum.AttachmentImage)
                                             {
                                                 try
                                                 {

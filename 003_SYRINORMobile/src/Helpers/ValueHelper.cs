@@ -399,7 +399,7 @@ namespace SYRINOR.Mobile.Helpers
                                                             }
                                                         }
 
-                                                        else if (formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == 21 || formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == 13)
+                                                        else if (formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == (int)ControlTypeEnum.SignatureImage || formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == (int)ControlTypeEnum.AttachmentImage)
                                                         {
                                                             // Types 21 and 13 may hold a negative local media
                                                             // id. It is uploaded first, so the request carries a
