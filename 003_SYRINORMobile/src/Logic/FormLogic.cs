@@ -118,12 +118,6 @@ namespace SYRINOR.Mobile.Logic
                 BaseUri = Xamarin.Essentials.Preferences.Get("ApiUri", StaticValues.ApiUri),
                 OAthToken = this.OAuthToken,
             };
-
-            if (this.ControlTypeCreator == null)
-            {
-                this.ControlTypeCreator = new ControlTypeCreator();
-                this.ControlTypeCreator.Prefix = "Forms";
-            }
         }
 
         public async Task<StackLayout> GenerateForm(RoutingViewModel<TransactionViewModel> routingViewModel = null, Dictionary<long, FieldView> mainFormViews = null)
