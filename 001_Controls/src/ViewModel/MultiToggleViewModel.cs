@@ -215,7 +215,7 @@ namespace Controls.ViewModel
 
         /// <summary>
         /// Value may hold an option Description or a 1-based index. For example, "2" selects
-        /// ItemSource[1], and "0" selects ItemSource[0] too.
+        /// ItemSource[1], and "0" selects ItemSource[0] too. Any other value selects none.
         /// </summary>
         public override void DisplayValue()
         {
@@ -241,7 +241,6 @@ namespace Controls.ViewModel
                     }
                     else
                     {
-                        // An index past the end of ItemSource throws here.
                         bool success = int.TryParse(this.Value, out intValue);
                         if (success)
                         {
@@ -249,9 +248,24 @@ namespace Controls.ViewModel
                             {
                                 intValue--;
                             }
+                            // A position outside the options selects none.
+                            success = intValue >= 0 && intValue < this.ItemSource.Count;
+                        }
+                        if (success)
+                        {
                             this.SelectedItem = this.ItemSource[intValue];
                         }
+                        else
+                        {
+                            // A value that selects no option (a typed comment, too) reaches the
+                            // field as it is, and a required field is checked again.
+                            base.DisplayValue();
+                        }
                     }
+                }
+                else
+                {
+                    base.DisplayValue();
                 }
             }
             if (this.ShowValue)
@@ -259,8 +273,6 @@ namespace Controls.ViewModel
                 this.StringValue = this.Value;
             }
         }
-        // For CommentsViewModel, whose typed comment selects no option: the field gets Value as it is.
-        protected void DisplayUnmatchedValue() => base.DisplayValue();
         /// <summary>
         /// Leaving read-only restores only items that still carry the disabled border colour, so
         /// other colours are left as they are.
@@ -355,6 +367,11 @@ namespace Controls.ViewModel
                         {
                             intValue--;
                         }
+                        // A position outside the options selects none.
+                        success = intValue >= 0 && intValue < ItemSource.Count;
+                    }
+                    if (success)
+                    {
                         SelectedItem = ItemSource[intValue];
                     }
                 }

@@ -115,7 +115,7 @@ namespace SYRINOR.Mobile.Helpers
                     DeviceType = new SYRINOR.Core.Models.Global.DeviceType
                     {
                         DeviceTypeId = deviceInfo.DeviceTypeId,
-                        DeviceTypeName = deviceInfo.DeviceTypeId
+                        DeviceTypeName = deviceInfo.DeviceType
                     },
                     DeviceToken = deviceInfo.DeviceToken,
                     Lat = deviceInfo.Latatude,

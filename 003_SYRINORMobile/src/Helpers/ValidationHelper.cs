@@ -19,7 +19,8 @@ namespace SYRINOR.Mobile.Helpers
         /// For each column rule: run its query, put the escaped form values into BehaviourRegex,
         /// then evaluate the result as JavaScript in MainPage. A result containing "error" or
         /// "false" marks the column red, "warning" marks it orange-red, and anything else marks it
-        /// valid. With several rules per column, the last rule evaluated decides.
+        /// valid. With several rules per column, the first rule that fails decides, and later
+        /// rules are not run.
         /// </summary>
         public static async Task<Dictionary<int, ColumnParameterView>> ValidateColumns(Dictionary<int, ColumnParameterView> columnParameters, Dictionary<long, FieldView> objectsInForm)
         {
@@ -111,7 +112,7 @@ namespace SYRINOR.Mobile.Helpers
                                         Console.WriteLine(ex.Message ?? "");
                                     }
                                     columnParameters[key].IsValid = false;
-                                    continue;
+                                    break;
                                 }
                                 else if(evaluatedResult.ToString().ToLower().Contains("warning"))
                                 {
@@ -130,7 +131,7 @@ namespace SYRINOR.Mobile.Helpers
                                         Console.WriteLine(ex.Message ?? "");
                                     }
                                     columnParameters[key].IsValid = false;
-                                    continue;
+                                    break;
                                 }
                                 else if (evaluatedResult.ToString().ToLower().Contains("false"))
                                 {
@@ -149,7 +150,7 @@ namespace SYRINOR.Mobile.Helpers
                                         Console.WriteLine(ex.Message ?? "");
                                     }
                                     columnParameters[key].IsValid = false;
-                                    continue;
+                                    break;
                                 }
                                 columnParameters[key].Column.BorderColor = LableHelper.TextColor;
                                 columnParameters[key].IsValid = true;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using SYRINOR.Core.DTO;
@@ -280,11 +281,11 @@ namespace SYRINOR.Mobile.Helpers
                                                     }
                                                     else if (formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == 25)
                                                     {
-                                                        // Multi-select (type 25) is sent as a list of ints.
-                                                        // Any non-numeric item, including an empty
-                                                        // selection, throws, and the field is logged and
-                                                        // left unchanged.
-                                                        var tempValues = formLogic.ObjectsInForm[fieldId].StringValue.Split(',');
+                                                        // Multi-select (type 25) is sent as a list of ints;
+                                                        // an empty selection is an empty list. Any
+                                                        // non-numeric item throws, and the field is logged
+                                                        // and left unchanged.
+                                                        var tempValues = formLogic.ObjectsInForm[fieldId].StringValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                                                         List<int> multiSelectListValue = new List<int>();
                                                         foreach (var temp in tempValues)
                                                         {
@@ -413,7 +414,7 @@ namespace SYRINOR.Mobile.Helpers
                                                         }
                                                         else if(formLogic.ObjectsInForm[fieldId].Field.ControlTypeId == 25)
                                                         {
-                                                            var tempValues = formLogic.ObjectsInForm[fieldId].StringValue.Split(',');
+                                                            var tempValues = formLogic.ObjectsInForm[fieldId].StringValue.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                                                             List<int> multiSelectListValue = new List<int>();
                                                             foreach (var temp in tempValues)
                                                             {
@@ -595,7 +596,7 @@ namespace SYRINOR.Mobile.Helpers
                     DeviceType = new DeviceType()
                     {
                         DeviceTypeId = deviceInfo.DeviceTypeId,
-                        DeviceTypeName = deviceInfo.DeviceTypeId
+                        DeviceTypeName = deviceInfo.DeviceType
                     },
                     DeviceToken = deviceInfo.DeviceToken,
                     Lat = deviceInfo.Latatude,
@@ -1117,11 +1118,12 @@ namespace SYRINOR.Mobile.Helpers
                 var temp = defaultValue.Split(' ');
                 if (temp.Length == 2)
                 {
-                    double.TryParse(temp[0], out lat);
-                    double.TryParse(temp[1], out lon);
+                    double.TryParse(temp[0], NumberStyles.Float, CultureInfo.InvariantCulture, out lat);
+                    double.TryParse(temp[1], NumberStyles.Float, CultureInfo.InvariantCulture, out lon);
 
-                    // A zero from either parse is treated as a failure. It retries with ',' as the
-                    // decimal mark, then falls back to the device location. A real coordinate of
+                    // Read with '.' as the decimal mark whatever the device culture. A zero from
+                    // either parse is treated as a failure. It retries with ',' as the decimal mark
+                    // in the device culture, then falls back to the device location. A real coordinate of
                     // exactly 0 is therefore never kept.
                     if (lat == 0d || lon == 0d)
                     {

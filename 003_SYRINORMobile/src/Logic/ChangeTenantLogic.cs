@@ -126,10 +126,10 @@ namespace SYRINOR.Mobile.Logic
 
                     // Closes in both cases, success and failure.
                     Close();
-                }
 
-                // Clears the flag that Close set, so later selections are accepted.
-                IsProcessing = false;
+                    // Clears the flag that Close set, so later selections are accepted.
+                    IsProcessing = false;
+                }
 
             }
             else

@@ -35,11 +35,14 @@ namespace SYRINOR.Mobile.Logic
 			{
 				if (CacheService.CacheTransactions.RoutingSaveRequests.Count > 0 || CacheService.CacheTransactions.TransactionSaveRequests.Count > 0)
 				{
-					// The prompt appears only when the preference is missing or true; the choice
-					// made in the sheet is not read here.
+					// The prompt appears only when the preference is missing or true; "Yes" starts
+					// the sync.
 					if (Preferences.Get(StaticValues.AskBeforeSyncing, true))
 					{
-						await Application.Current.MainPage.DisplayActionSheet(ValueHelper.Translate(null, "syncNow", "Sync now?"), ValueHelper.Translate("dialog", "yes", "Yes"), ValueHelper.Translate("dialog", "no", "No"), ValueHelper.Translate(null, "syncNowHeading", "Some elements needs to be synced, would you like to sync them now?"));
+						if (await Application.Current.MainPage.DisplayAlert(ValueHelper.Translate(null, "syncNow", "Sync now?"), ValueHelper.Translate(null, "syncNowHeading", "Some elements needs to be synced, would you like to sync them now?"), ValueHelper.Translate("dialog", "yes", "Yes"), ValueHelper.Translate("dialog", "no", "No")))
+						{
+							MainPage.SyncOfflineDataAsync();
+						}
 					}
 				}
 			}

@@ -109,16 +109,23 @@ namespace SYRINOR.Mobile.Logic
 		public async Task UserChangeNotificationReceived(SignalRNotification item)
 		{
 			// Drops any user notifications that arrive while a refresh is in progress. If a call
-			// throws, the flag stays true and blocks later refreshes.
+			// throws, the error is logged and the flag is cleared for later refreshes.
 			if (!IsUpdatingUser)
 			{
 				IsUpdatingUser = true;
-				await AccountService.LoginUserAsync();
-				await FileStoreService.GetUserPicturesAsync();
-				// Gets the page name by stripping the namespace from the type name, e.g.
-				// "SYRINOR.Mobile.Views.ProfilePage" becomes "ProfilePage".
-				string name = CurrentPage.ToString().Replace("SYRINOR.Mobile.Views.", string.Empty);
-				MainPageHelper.SetAppStyle(CacheService.CacheData.User, name);
+				try
+				{
+					await AccountService.LoginUserAsync();
+					await FileStoreService.GetUserPicturesAsync();
+					// Gets the page name by stripping the namespace from the type name, e.g.
+					// "SYRINOR.Mobile.Views.ProfilePage" becomes "ProfilePage".
+					string name = CurrentPage.ToString().Replace("SYRINOR.Mobile.Views.", string.Empty);
+					MainPageHelper.SetAppStyle(CacheService.CacheData.User, name);
+				}
+				catch (Exception ex)
+				{
+					Console.WriteLine(ex.Message ?? "");
+				}
 				IsUpdatingUser = false;
 			}
 		}
@@ -187,6 +194,8 @@ namespace SYRINOR.Mobile.Logic
 				await CacheService.SaveCacheData();
 				await CacheService.SaveCacheTransactions();
 				await CacheService.SaveUserLocations();
+				// The old user's notification connection ends here; the next sign-in builds a new one.
+				_ = HubConnection?.StopAsync();
 
 				// Keeps the installation id and server URIs across Preferences.Clear so the next
 				// login goes to the same servers.

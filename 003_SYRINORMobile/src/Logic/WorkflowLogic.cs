@@ -553,9 +553,9 @@ namespace SYRINOR.Mobile.Logic
         }
 
         /// <summary>
-        /// IsTakingAction guards against a second action starting while one is running. The guard
-        /// is not kept for the whole call, because the lines after the branch clear it and
-        /// AdhocUser on every path, including when the guard was already set.
+        /// IsTakingAction guards against a second action starting while one is running. The
+        /// action that set the guard clears it and AdhocUser when it ends; a rejected call leaves
+        /// both alone.
         /// </summary>
         public async void ActionTransaction(string commandType)
         {   
@@ -666,10 +666,10 @@ namespace SYRINOR.Mobile.Logic
                         VisualHelper.Toast(e.Message, "warning.png");
                     }
                 }
-            }
 
-            IsTakingAction = false;
-            AdhocUser = null;
+                IsTakingAction = false;
+                AdhocUser = null;
+            }
         }
 
         /// <summary>

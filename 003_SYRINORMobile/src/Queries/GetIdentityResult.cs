@@ -156,9 +156,8 @@ namespace SYRINOR.Mobile.Queries
 
                 try
                 {
-                    // A successful logout never sets a result here; on non-iOS platforms the
-                    // resume timeout is what completes Handle.
-                    await oidcClient.LogoutAsync(new LogoutRequest());
+                    var result = await oidcClient.LogoutAsync(new LogoutRequest());
+                    taskCompletionSource.TrySetResult(new IdentityResult(result.Error));
 
                 }
                 catch (Exception ex)
@@ -185,29 +184,37 @@ namespace SYRINOR.Mobile.Queries
                 };
                 oidcClient = new OidcClient(options);
 
-                var refreshToken = await SecureStorage.GetAsync(StaticValues.RefreshToken);
-                // A null refresh token from empty storage produces an error result here, taking
-                // the login path.
-                var result = await oidcClient.RefreshTokenAsync(refreshToken);
-
-                if (result.IsError)
+                try
                 {
-                    // With internet access, a failed refresh falls back to an interactive login,
-                    // which completes the same source.
-                    if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                    var refreshToken = await SecureStorage.GetAsync(StaticValues.RefreshToken);
+                    // A null refresh token from empty storage produces an error result here, taking
+                    // the login path.
+                    var result = await oidcClient.RefreshTokenAsync(refreshToken);
+
+                    if (result.IsError)
                     {
-                        Login(taskCompletionSource);
+                        // With internet access, a failed refresh falls back to an interactive login,
+                        // which completes the same source.
+                        if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                        {
+                            Login(taskCompletionSource);
+                        }
+                        else
+                        {
+                            taskCompletionSource.TrySetResult(new IdentityResult(result.Error));
+                        }
                     }
                     else
                     {
-                        taskCompletionSource.TrySetResult(new IdentityResult(result.Error));
+                        await SecureStorage.SetAsync(StaticValues.AccessToken, result.AccessToken);
+                        await SecureStorage.SetAsync(StaticValues.RefreshToken, result.RefreshToken);
+                        taskCompletionSource.TrySetResult(new IdentityResult(result.AccessToken, result.RefreshToken));
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    await SecureStorage.SetAsync(StaticValues.AccessToken, result.AccessToken);
-                    await SecureStorage.SetAsync(StaticValues.RefreshToken, result.RefreshToken);
-                    taskCompletionSource.TrySetResult(new IdentityResult(result.AccessToken, result.RefreshToken));
+                    Console.WriteLine(ex.Message ?? "");
+                    taskCompletionSource.TrySetResult(new IdentityResult(ex.Message));
                 }
             }
         }

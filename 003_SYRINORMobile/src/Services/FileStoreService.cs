@@ -110,8 +110,8 @@ namespace SYRINOR.Mobile.Services
 
         public async Task<ServiceResult<int>> UploadFilesToFileStore(LocalMedia mediaFile)
         {
-            // Starts as the local id, so a failed upload still caches and returns the media under
-            // its old id.
+            // Starts as the local id, so a failed upload still caches the media under its old id,
+            // and then reports the failure.
             var returnResult = mediaFile.Id;
             try
             {
@@ -135,6 +135,11 @@ namespace SYRINOR.Mobile.Services
                 }
 
                 await CacheService.SaveCacheTransactions();
+
+                if (result.IsFailure)
+                {
+                    return new ServiceResult<int>(result.Error);
+                }
 
                 return new ServiceResult<int>
                 {

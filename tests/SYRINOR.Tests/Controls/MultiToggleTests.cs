@@ -47,6 +47,28 @@ namespace SYRINOR.Tests.Controls
         }
 
         [Fact]
+        public void AValueThatSelectsNoOptionSelectsNoneAndIsCheckedAgainstRequired()
+        {
+            var toggle = Toggle("Low", "High");
+            toggle.IsRequired = true;
+            Tap(toggle.ItemSource[0]);
+            Assert.True(toggle.IsValid);
+            string changed = null;
+            toggle.ValueChanged += value => changed = value;
+
+            toggle.Value = "";
+            Assert.Equal("", changed);
+            Assert.False(toggle.IsValid);
+            toggle.Value = "7";
+            toggle.Value = "-1";
+            Assert.Equal("-1", changed);
+
+            var stored = new MultiToggleViewModel { OriginalItems = new List<MultiToggleOption>(), Value = "3" };
+            stored.GenerateListViewItems();
+            Assert.Empty(stored.ItemSource);
+        }
+
+        [Fact]
         public void AReadOnlyToggleIgnoresChoices()
         {
             var toggle = Toggle("Low", "High");

@@ -56,6 +56,8 @@ namespace SYRINOR.Tests.Controls
             {
                 Assert.Equal("1234.5", Parse("1234.5", DataType.Decimal).ActualValue);
                 Assert.Equal("2", new ThousandSeperator(2.4).ActualValue);
+                var pin = SYRINOR.Mobile.Helpers.ValueHelper.GetCoordinatesFromDefaultValue("\"-26.2041 28.0473\"").Result;
+                Assert.Equal((-26.2041, 28.0473), (pin.Position.Latitude, pin.Position.Longitude));
             }
             finally
             {

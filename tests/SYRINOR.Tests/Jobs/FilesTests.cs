@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using SYRINOR.Mobile;
+using SYRINOR.Mobile.Models;
+using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Tests.Host;
 using Xunit;
 
@@ -48,6 +51,21 @@ namespace SYRINOR.Tests.Jobs
             other.Tap(FormSteps.DocumentNumber(saved, "EXP"));
             other.WaitFor($"Entry \"{stored}\" placeholder \"Receipt\"");
             Assert.Equal(content, File.ReadAllBytes(Path.Combine(other.DataDirectory, stored)));
+        }
+
+        [Fact]
+        public void AnUploadThatCannotReachTheServerFailsAndKeepsTheFileForTheNextSync()
+        {
+            var picture = Path.Combine(Directory.CreateTempSubdirectory("syrinor-files-").FullName, "avatar.png");
+            File.WriteAllBytes(picture, Guid.NewGuid().ToByteArray());
+            var host = fixture.StartSignedIn("anna");
+            host.Network(false);
+
+            var result = host.Run(() => App.GetService<IFileStoreService>().UploadFilesToFileStore(new LocalMedia(picture, "-5"))).GetAwaiter().GetResult();
+
+            host.Network(true);
+            Assert.False(result.IsSuccess);
+            Assert.True(host.Run(() => App.GetService<ICacheService>().CacheTransactions.LocalMediaList.MediaList.ContainsKey(-5)));
         }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using SkiaSharp;
 using SYRINOR.Host;
 using SYRINOR.Mobile;
+using SYRINOR.Mobile.Helpers;
 using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Tests.Host;
 using Xamarin.Essentials;
@@ -53,6 +54,8 @@ namespace SYRINOR.Tests.Jobs
             host.Tap("menu");
             Assert.Contains("Hello Anna", host.WaitFor("Tenant: Northwind Trading"));
             Assert.Equal(fixture.ServerUrl, host.Run(() => Preferences.Get("IdentityUri", "")));
+            // The device is named at sign-in by its type's name.
+            Assert.Equal("Android", host.Run(NetworkHelper.GenerateLoginRequest).GetAwaiter().GetResult().Device.DeviceType.DeviceTypeName);
         }
 
         [Fact]
@@ -83,6 +86,21 @@ namespace SYRINOR.Tests.Jobs
             Assert.All(queries, list => Assert.Contains(list, q => q.QueryName == "Dashboard - My actions"));
             Assert.NotEqual(accessToken, Token(host, "AccessToken"));
             Assert.Equal(refreshToken, Token(host, "RefreshToken"));
+        }
+
+        [Fact]
+        public async Task ARefreshThatCannotReachTheSignInServerFailsTheCallWithoutEndingTheApp()
+        {
+            var host = fixture.StartSignedIn("anna");
+            host.Run(() => Preferences.Set("IdentityUri", "http://127.0.0.1:9"));
+            var state = fixture.State();
+            lock (state.Gate)
+                state.AccessTokens.Clear();
+
+            var queries = await host.Run(() => App.GetService<IQueryService>().GetQueriesByCategoryNameAsync()).WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Empty(queries);
+            Assert.Empty(host.Errors);
         }
 
         [Fact]

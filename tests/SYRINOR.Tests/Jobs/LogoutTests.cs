@@ -1,3 +1,4 @@
+using System;
 using SYRINOR.Mobile;
 using SYRINOR.Mobile.Services.Interfaces;
 using SYRINOR.Tests.Host;
@@ -30,6 +31,18 @@ namespace SYRINOR.Tests.Jobs
             host.WaitFor("Page: LandingPage");
             host.Tap("menu");
             host.WaitFor("Hello Anna");
+        }
+
+        [Fact]
+        public void AfterLogoutNoNotificationForTheOldUserArrives()
+        {
+            var host = fixture.StartSignedIn("ben", "Northwind Trading");
+            host.Tap("menu");
+            host.Tap("Logout");
+            host.WaitFor("Label#label \"Login\"");
+
+            new OtherUser(fixture, "anna").StartLeave("After logout");
+            Assert.Throws<TimeoutException>(() => host.WaitFor("routed to Ben Jones", TimeSpan.FromSeconds(5)));
         }
     }
 }

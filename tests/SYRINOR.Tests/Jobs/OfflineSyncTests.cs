@@ -78,6 +78,29 @@ namespace SYRINOR.Tests.Jobs
         }
 
         [Fact]
+        public void ANextStartWithSavesWaitingAsksAndSyncsThemWhenTheUserSaysYes()
+        {
+            var description = "Queued taxi " + Guid.NewGuid().ToString("N");
+            var host = fixture.StartSignedIn("anna");
+            host.Run(() => StaticValues.SyncAutomatically = true);
+            Open(host, "Expense Claim");
+            host.Tap("Cancel");
+            host.Network(false);
+            Open(host, "Expense Claim");
+            host.Type("Description", description);
+            host.Type("Amount", "20");
+            host.Tap("action_Create.png");
+            host.Tap("Created");
+            FormSteps.WaitClosed(host);
+
+            host.Network(true);
+            host = HostApp.Start(host.DataDirectory);
+            host.WaitFor("Sync now?");
+            host.Tap("Yes");
+            Poll.Until(() => FormSteps.Saved(fixture, 1001, 10001, description) != null, "the queued request did not reach the server");
+        }
+
+        [Fact]
         public void AnAttachmentFieldKeepsItsUploadedFilesBesideTheOnesWaitingForUpload()
         {
             var field = new Field { FieldId = 10011, ControlTypeId = 18 };

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using SYRINOR.Tests.Host;
 using Xunit;
@@ -37,6 +38,24 @@ namespace SYRINOR.Tests.Jobs
             host = fixture.StartSignedIn("carla");
             host.Menu("Inbox - Workflow");
             host.WaitFor((string)started["documentNumber"]);
+        }
+
+        [Fact]
+        public void QuickTapsOnTheActionStartTheWorkflowOnce()
+        {
+            var reason = "Quick taps " + Guid.NewGuid().ToString("N");
+            var host = fixture.StartSignedIn("anna");
+            host.Menu("Leave Request");
+            host.Type("Days", "2");
+            host.Type("From", "2026-12-21");
+            host.Type("Reason", reason);
+            host.Tap("action_Create.png", 3);
+            host.WaitFor("Label#Label \"Start\"");
+            host.Wait();
+
+            var state = fixture.State();
+            lock (state.Gate)
+                Assert.Single(state.List("transactions"), t => (string)t["transactionData"]?["3001"]?.FirstOrDefault()?["30005"] == reason);
         }
     }
 }

@@ -105,5 +105,20 @@ namespace SYRINOR.Tests.Mobile
             Assert.True(filled);
             Assert.False(columnRefused);
         }
+
+        [Fact]
+        public void AColumnWithSeveralRulesIsValidOnlyWhenEachOfThemHolds()
+        {
+            var host = fixture.StartSignedIn("anna");
+            ColumnParameter Rule(string behaviour) => new ColumnParameter
+            {
+                QueryId = 53, BehaviourRegex = behaviour, Query = new Query { QueryName = "Catalogue items" }, ColumnParameterFields = new List<ColumnParameterField>(),
+            };
+            var columns = new Dictionary<int, ColumnParameterView> { [1002] = new ColumnParameterView(new Frame(), new List<ColumnParameter> { Rule("false"), Rule("true") }) };
+
+            host.Run(() => ValidationHelper.ValidateColumns(columns, new Dictionary<long, FieldView>())).GetAwaiter().GetResult();
+
+            Assert.False(columns[1002].IsValid);
+        }
     }
 }

@@ -119,13 +119,21 @@ namespace Controls.ViewModel.Popups
                     var status = await PermissionsLogic.GetLocationPermissions();
                     if (status == PermissionStatus.Granted)
                     {
-                        var tokenSource = new CancellationTokenSource();
-                        // Gives the location lookup four seconds before it is cancelled.
-                        tokenSource.CancelAfter(4000);
-                        var location = await Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.High), tokenSource.Token);
-                        if (location != null)
+                        try
                         {
-                            SelectedItem.Position = new Position(location.Latitude, location.Longitude);
+                            var tokenSource = new CancellationTokenSource();
+                            // Gives the location lookup four seconds before it is cancelled.
+                            tokenSource.CancelAfter(4000);
+                            var location = await Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.High), tokenSource.Token);
+                            if (location != null)
+                            {
+                                SelectedItem.Position = new Position(location.Latitude, location.Longitude);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            // Location services off or no fix: the position stays unset.
+                            Console.WriteLine(ex.Message ?? "");
                         }
                     }
                     else

@@ -14,6 +14,6 @@ namespace SYRINOR.Core.Models.Global
         }
 
         public int DeviceTypeId { get; set; }
-        public int DeviceTypeName { get; set; }
+        public string DeviceTypeName { get; set; }
     }
 }

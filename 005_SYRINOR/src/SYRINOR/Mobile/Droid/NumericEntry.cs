@@ -25,11 +25,12 @@ namespace SYRINOR.Mobile.Droid
 
             if (((InputView)Element).Keyboard == Keyboard.Numeric)
             {
+                // The input type flags permit a sign and a decimal point on the numeric keyboard.
+                // Set first, because setting a number input type replaces the key listener.
+                Control.EditText.InputType = InputTypes.NumberFlagDecimal | InputTypes.ClassNumber | InputTypes.NumberFlagSigned;
                 // Allowed characters follow the current culture, so a comma decimal separator is
                 // accepted where the locale uses one.
                 Control.EditText.KeyListener = DigitsKeyListener.GetInstance($"1234567890{CultureInfo.CurrentCulture.NumberFormat.NegativeSign}{CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator}");
-                // The input type flags permit a sign and a decimal point on the numeric keyboard.
-                Control.EditText.InputType = InputTypes.NumberFlagDecimal | InputTypes.ClassNumber | InputTypes.NumberFlagSigned;
             }
         }
     }
